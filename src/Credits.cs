@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class Credits : BaseWindow
+{
+	public override void Init()
+    {
+		base.Init();
+    }
+}
