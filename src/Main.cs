@@ -124,6 +124,7 @@ public class Main : MonoBehaviour
         game.BackToGame();
         levelSelect.gameObject.SetActive(false);
         mainCamera.transform.localPosition = new Vector3(0.67f, 0, -100);
+        location = Location.GAME;
     }
 
     internal void OutOfGame(bool toMenu = true, bool scrollToNext = false)

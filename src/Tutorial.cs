@@ -188,7 +188,7 @@ public class Tutorial : MonoBehaviour
         if (level.levelId != 1 || state > 50) return;
 
         if (state >= 12 && maxState < 14 &&
-            type == EventManager.LevelEventType.InventoryTap && (int)data == 4 &&
+            type == EventManager.LevelEventType.OpenCloseup && (int)data == 4 &&
             Inventory.instance.GetSlotPositionOfType("Level1HandleGear") == -1 &&
             !Closeup1_4.instance.usedRotator)
         {
@@ -197,7 +197,7 @@ public class Tutorial : MonoBehaviour
         }
 
         if (state >= 8 &&
-            type == EventManager.LevelEventType.InventoryTap && (int)data == 5 && 
+            type == EventManager.LevelEventType.OpenCloseup && (int)data == 5 && 
             maxState < 12 && brokenWheelRemoved && rotatorRight &&
             Inventory.instance.GetSlotPositionOfType("Level1RoundGear") > -1)
         {
@@ -205,14 +205,14 @@ public class Tutorial : MonoBehaviour
         }
 
         if (state >= 5 &&
-            type == EventManager.LevelEventType.InventoryTap && (int)data == 6 && 
+            type == EventManager.LevelEventType.OpenCloseup && (int)data == 6 && 
             maxState < 10)
         {
             ShowTutorialPart(10);
         }
 
         if (state >= 5 &&
-            type == EventManager.LevelEventType.InventoryTap && (int)data == 2 &&
+            type == EventManager.LevelEventType.OpenCloseup && (int)data == 2 &&
             maxState < 10)
         {
             ShowTutorialPart(9);
@@ -224,7 +224,7 @@ public class Tutorial : MonoBehaviour
         }
 
         if (state == 2 &&
-            type == EventManager.LevelEventType.InventoryTap && (int)data == 1)
+            type == EventManager.LevelEventType.OpenCloseup && (int)data == 1)
         {
             //found handle
             ShowTutorialPart(3);
@@ -272,12 +272,12 @@ public class Tutorial : MonoBehaviour
             ShowTutorialPart(7);
         }
         
-        if (state > 5 && type == EventManager.InventoryEventType.Add && item.type == "Level1Gear")
+        if (state > 5 && type == EventManager.InventoryEventType.Collect && item.type == "Level1Gear")
         {
             ShowTutorialPart(6);
         }
         
-        if (state == 3 && type == EventManager.InventoryEventType.Add && item.type == "Level1Handle")
+        if (state == 3 && type == EventManager.InventoryEventType.Collect && item.type == "Level1Handle")
         {
             ShowTutorialPart(4);
         }

@@ -76,6 +76,10 @@ public class WindowManager : MonoBehaviour
         {
             Game.instance.FromGameToMainMenu();
         }
+        else
+        {
+            Main.instance.location = oldLocation;
+        }
         targetWindowType = WindowType.NONE;
         CloseWindow();
     }
