@@ -24,11 +24,6 @@ public class Payments
 
     public void DoPurchase(int id)
     {
-        if (id < 0 || id >= shopItems.Length)
-        {
-            Shop.instance.PurchaseResult(false);
-            return;
-        }
         string productId = shopItems[id];
         Billing.Purchase(productId, (paid) =>
         {
@@ -44,7 +39,6 @@ public class Payments
         {
             foreach (string productId in owned)
                 Model.PurchaseComplete(productId);
-            LevelSelect.instance.UpdateItems();
             Shop.instance.RestoreResult(true);
         });
     }
