@@ -4,56 +4,36 @@ using Xunit;
 
 public class SaveTests
 {
-    // A fresh start: no objects, no loaded save, no flags, and a new empty data folder.
-    static void Fresh(bool newFolder = true)
-    {
-        Player.Reset();
-        if (newFolder)
-            Player.dataPath = Directory.CreateTempSubdirectory().FullName;
-        SaveLoad.data = null;
-        Payments.instance = null;
-        Model.haveLevelPack1 = Model.haveLevelPack2 = Model.haveLevelPack3 = Model.haveRemoveAds = Model.haveAllIn = false;
-        Model.lastCompleteLevel = 0;
-        Sounds.muteMusic = Sounds.muteSfx = false;
-    }
-
-    static void Boot()
-    {
-        BootScene.Build();
-        Player.Frame();
-        Assert.NotNull(Payments.instance);
-        Assert.Empty(Player.errors);
-    }
-
     [Fact]
     public void ProgressAndFlagsSurviveASaveAndANewStart()
     {
-        Fresh();
+        Fixture.Boot();
         Model.haveLevelPack2 = true;
         Model.lastCompleteLevel = 7;
         Sounds.muteMusic = true;
         SaveLoad.Save();
-        Fresh(false);
-        Boot();
+        Fixture.Boot(keepData: true);
         Assert.True(Model.haveLevelPack2 && Sounds.muteMusic);
         Assert.False(Model.haveLevelPack1 || Model.haveAllIn || Sounds.muteSfx);
         Assert.Equal(7, Model.lastCompleteLevel);
+        Assert.Empty(Player.errors);
     }
 
     [Fact]
     public void ASaveThatDoesNotParseLeavesTheDefaults()
     {
-        Fresh();
+        Fixture.Boot();
         File.WriteAllText(Application.persistentDataPath + "/escapeMachineCity" + SaveLoad.saveVersion + ".dat", "{not json");
-        Boot();
+        Fixture.Boot(keepData: true);
         Assert.False(Model.haveLevelPack1 || Model.haveRemoveAds || Model.haveAllIn || Sounds.muteMusic);
         Assert.Equal(0, Model.lastCompleteLevel);
+        Assert.Empty(Player.errors);
     }
 
     [Fact]
     public void APurchaseSetsItsFlagAndAllInGoesWithTheFourSingles()
     {
-        Fresh();
+        Fixture.Boot();
         Model.PurchaseComplete("unknown");
         Model.PurchaseComplete(Payments.SHOP_ITEM_3);
         Assert.True(Model.haveLevelPack3);
@@ -63,7 +43,7 @@ public class SaveTests
         Model.PurchaseComplete(Payments.SHOP_ITEM_4);
         Assert.True(Model.haveAllIn);
 
-        Fresh();
+        Fixture.Boot();
         Model.PurchaseComplete(Payments.SHOP_ITEM_5);
         Assert.True(Model.haveLevelPack1 && Model.haveLevelPack2 && Model.haveLevelPack3 && Model.haveRemoveAds);
     }
