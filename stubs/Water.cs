@@ -4,7 +4,7 @@ using UnityEngine;
 
 namespace UnityStandardAssets.Water
 {
-    public class PlanarReflection : MonoBehaviour
+    public class WaterTileReceiver : MonoBehaviour
     {
         public Transform lastTile;
         public Camera lastCamera;
@@ -16,15 +16,7 @@ namespace UnityStandardAssets.Water
         }
     }
 
-    public class WaterBase : MonoBehaviour
-    {
-        public Transform lastTile;
-        public Camera lastCamera;
+    public class PlanarReflection : WaterTileReceiver { }
 
-        public void WaterTileBeingRendered(Transform tr, Camera currentCam)
-        {
-            lastTile = tr;
-            lastCamera = currentCam;
-        }
-    }
+    public class WaterBase : WaterTileReceiver { }
 }
