@@ -118,8 +118,8 @@ public class Game : MonoBehaviour
         {
             showAdAfterLevel = true;
         }                   
-        GoToNextLevel();
         UnityEngine.Analytics.Analytics.CustomEvent("LevelComplete_"+level);
+        GoToNextLevel();
 	}
 
     private void GoToNextLevel()

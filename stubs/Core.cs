@@ -375,6 +375,12 @@ namespace UnityEngine
             return children[index];
         }
 
+        public void SetSiblingIndex(int index)
+        {
+            parentTransform.children.Remove(this);
+            parentTransform.children.Insert(index, this);
+        }
+
         public Transform FindChild(string n)
         {
             Transform t = this;

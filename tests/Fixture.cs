@@ -10,9 +10,22 @@ using System.Runtime.CompilerServices;
 using UnityEngine;
 using UnityEngine.UI;
 
+[assembly: FreshBoot]
+
+/// <summary>Before each test: the next Fixture.Enter boots afresh unless the test boots itself.</summary>
+[AttributeUsage(AttributeTargets.Assembly)]
+public class FreshBootAttribute : Xunit.Sdk.BeforeAfterTestAttribute
+{
+    public override void Before(MethodInfo methodUnderTest)
+    {
+        Fixture.booted = false;
+    }
+}
+
 public static class Fixture
 {
     static Dictionary<FieldInfo, object> initialStatics;
+    internal static bool booted;
 
     public static string DataPath { get { return Player.dataPath; } }
 
@@ -28,7 +41,17 @@ public static class Fixture
         }
         Main main = BootScene.Build();
         Player.Run(2);
+        booted = true;
         return main;
+    }
+
+    /// <summary>A fresh start whose save holds that record, so level select stands at the next level, as when the player picks it there.</summary>
+    public static Main BootAt(int record)
+    {
+        Boot();
+        Model.lastCompleteLevel = record;
+        SaveLoad.Save();
+        return Boot(true);
     }
 
     static void ResetStatics()
@@ -56,7 +79,7 @@ public static class Fixture
     /// <summary>Registers the level's scene, enters it through Game.GotoLevel and ends its story.</summary>
     public static T Enter<T>(int number, Action<LevelScene<T>> build, bool endStory = true) where T : Level
     {
-        if (Main.instance == null) Boot();
+        if (!booted) Boot();
         Player.Scene("Level" + number, () => build(new LevelScene<T>()));
         Game.instance.GotoLevel(number);
         Player.Run(2);
@@ -124,6 +147,22 @@ public static class Fixture
         Vector3 end = Camera.main.WorldToScreenPoint(Camera.main.ScreenToWorldPoint(start) - worldOffset * -1f);
         Player.Press(start);
         for (int i = 1; i <= steps; i++) Player.Move(Vector3.Lerp(start, end, i / (float)steps));
+        Player.Release();
+        Player.Run(1);
+    }
+
+    /// <summary>Presses on a dial off its centre and circles the pointer round the centre by the given degrees (negative: clockwise).</summary>
+    public static void Turn(GameObject dial, float degrees, float radius = 0.4f)
+    {
+        Vector3 c = Camera.main.WorldToScreenPoint(dial.transform.position);
+        float r = radius * Screen.height / (2 * Camera.main.orthographicSize);
+        int steps = (int)Math.Ceiling(Math.Abs(degrees) / 10f);
+        for (int i = 0; i <= steps; i++)
+        {
+            double a = degrees * i / steps * Math.PI / 180;
+            var p = new Vector3(c.x + (float)Math.Cos(a) * r, c.y + (float)Math.Sin(a) * r, 0);
+            if (i == 0) Player.Press(p); else Player.Move(p);
+        }
         Player.Release();
         Player.Run(1);
     }
