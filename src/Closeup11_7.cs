@@ -29,7 +29,6 @@ public class Closeup11_7 : Closeup {
 	private void ToggleSelectors(string tapId){
 		currentSelector = int.Parse(tapId.Substring(1, 1));
 		if (prevSelector == currentSelector){
-			currentSelector = -1;
 			return;
 		}
 		if (currentSelector != -1){
