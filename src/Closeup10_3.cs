@@ -162,7 +162,7 @@ public class Closeup10_3 : Closeup
 			}
 			
 		}
-		ToggleTaps(true);
+		if(j < 6) ToggleTaps(true);
 	}
 
 	private void ToggleTaps(bool toggle)

@@ -77,12 +77,10 @@ public class Closeup10_6 : Closeup
 		bool flag = o.GetComponent<Renderer> ().enabled;
 		flag = !flag;
 
-		currentCombo [buttonCounter] = index;
-
 		if (flag)
 			buttonCounter--;
 		else
-			buttonCounter++;
+			currentCombo [buttonCounter++] = index;
 
 		o.GetComponent<Renderer> ().enabled = flag;
 
