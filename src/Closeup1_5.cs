@@ -49,7 +49,7 @@ public class Closeup1_5 : Closeup
 			puzzleState = 2;
 			if(Tutorial.instance != null) Tutorial.instance.RemoveBrokenWheel();
 		}
-		if(component.gameObject.name == "dial" && action != "snap" && hasGear){
+		if(component.gameObject.name == "dial" && action != "snap" && hasGear && component.isEnabled){
 			voltage.transform.rotation = component.gameObject.transform.rotation;
 			float angle = voltage.transform.rotation.eulerAngles.z;
 			if(angle < 180 && angle > 10){
