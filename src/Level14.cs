@@ -44,7 +44,7 @@ public class Level14 : Level
                 OnSteeringUnlocked();
                 break;
             case "electricPuzzleComplete":
-                EnableCloseup(11);
+                EnableCloseup(11, false);
                 StartElectricity();
                 Invoke("OpenMainCamera", 1f);
                 break;
