@@ -241,6 +241,8 @@ public class Closeup12_2 : Closeup {
 		zone1RollingBack = false;
 		zone2RollingBack = false;
 		zone3RollingBack = false;
+		buttonActive = false;
+		EnableTapArea("buttonTap", false);
 
 
 	}
