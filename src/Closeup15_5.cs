@@ -19,6 +19,7 @@ public class Closeup15_5 : Closeup
     private bool plugInstalled;
     private bool steamIsOn;
     private bool puzzleIsActive;
+    private bool puzzleComplete;
 
 
     public Switch[] switches;
@@ -156,6 +157,8 @@ public class Closeup15_5 : Closeup
 
     void PuzzleComplete()
     {
+        if (puzzleComplete) return;
+        puzzleComplete = true;
         for (int i = 0; i < switches.Length; i += 1)
         {
             switches[i].Enable(false, true);
