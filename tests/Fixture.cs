@@ -108,8 +108,26 @@ public static class Fixture
     /// <summary>Taps the active object of that name through the mouse, then lets a second pass.</summary>
     public static void Tap(string name, float wait = 1f)
     {
-        Player.Tap(Find(name));
+        Tap(Find(name), wait);
+    }
+
+    /// <summary>Taps the object through the mouse, then lets a second pass.</summary>
+    public static void Tap(GameObject go, float wait = 1f)
+    {
+        Player.Tap(go);
         Player.Run(wait);
+    }
+
+    public static void Tap(Component c, float wait = 1f)
+    {
+        Tap(c.gameObject, wait);
+    }
+
+    /// <summary>Selects the inventory item of that type and taps the active object of that name with it.</summary>
+    public static void Use(string item, string target)
+    {
+        Select(item);
+        Tap(target);
     }
 
     public static void Click(GameObject buttonObject, float wait = 0.5f)
@@ -140,22 +158,23 @@ public static class Fixture
         return Resources.FindObjectsOfTypeAll<InventoryItem>().FirstOrDefault(i => i.type == type && i.gameObject.activeInHierarchy);
     }
 
-    /// <summary>Presses on the object, moves the pointer by a world offset in steps, and releases.</summary>
-    public static void Drag(GameObject go, Vector3 worldOffset, int steps = 10)
+    /// <summary>Presses on the object, moves the pointer by a world offset in steps, holds it there for hold seconds, and releases.</summary>
+    public static void Drag(GameObject go, Vector3 worldOffset, int steps = 10, float hold = 0f)
     {
         Vector3 start = Player.ScreenPoint(go);
         Vector3 end = Camera.main.WorldToScreenPoint(Camera.main.ScreenToWorldPoint(start) - worldOffset * -1f);
         Player.Press(start);
         for (int i = 1; i <= steps; i++) Player.Move(Vector3.Lerp(start, end, i / (float)steps));
+        Player.Run(hold);
         Player.Release();
         Player.Run(1);
     }
 
-    /// <summary>Presses on a dial off its centre and circles the pointer round the centre by the given degrees (negative: clockwise).</summary>
-    public static void Turn(GameObject dial, float degrees, float radius = 0.4f)
+    /// <summary>Presses on a dial off its centre, circles the pointer round the centre by the given degrees (negative: clockwise), holds it there for hold seconds, and releases.</summary>
+    public static void Turn(GameObject dial, float degrees, float hold = 0f)
     {
         Vector3 c = Camera.main.WorldToScreenPoint(dial.transform.position);
-        float r = radius * Screen.height / (2 * Camera.main.orthographicSize);
+        float r = 0.4f * Screen.height / (2 * Camera.main.orthographicSize);
         int steps = (int)Math.Ceiling(Math.Abs(degrees) / 10f);
         for (int i = 0; i <= steps; i++)
         {
@@ -163,8 +182,29 @@ public static class Fixture
             var p = new Vector3(c.x + (float)Math.Cos(a) * r, c.y + (float)Math.Sin(a) * r, 0);
             if (i == 0) Player.Press(p); else Player.Move(p);
         }
+        Player.Run(hold);
         Player.Release();
         Player.Run(1);
+    }
+
+    /// <summary>A child of parent at the origin (no position of its own).</summary>
+    public static GameObject Child(GameObject parent, string name)
+    {
+        var go = new GameObject(name);
+        go.transform.SetParent(parent.transform);
+        return go;
+    }
+
+    /// <summary>n blank children of parent named name1..nameN, for the arrays of objects a closeup only shows and hides.</summary>
+    public static GameObject[] Blanks(Component parent, string name, int n)
+    {
+        return Enumerable.Range(1, n).Select(i => Child(parent.gameObject, name + i)).ToArray();
+    }
+
+    /// <summary>The closeup's TapAreas child.</summary>
+    public static GameObject Areas(Component closeup)
+    {
+        return closeup.transform.FindChild("TapAreas").gameObject;
     }
 
     /// <summary>The saved record of finished levels, read back from the save file.</summary>
@@ -197,8 +237,7 @@ public class LevelScene<T> where T : Level
 
     static GameObject Child(GameObject parent, string name)
     {
-        var go = new GameObject(name);
-        go.transform.SetParent(parent.transform);
+        GameObject go = Fixture.Child(parent, name);
         go.transform.localPosition = Vector3.zero;
         return go;
     }
@@ -243,6 +282,12 @@ public class LevelScene<T> where T : Level
         go.transform.position = new Vector3(-14f + (n % 15) * 2f, 8f - (n / 15) * 2f, 0);
     }
 
+    /// <summary>A tap object in the closeup's TapAreas, named as its Tapped switch checks.</summary>
+    public GameObject Area(Component closeup, string name)
+    {
+        return Tap(Fixture.Areas(closeup), name);
+    }
+
     /// <summary>A main-view button that opens closeup id.</summary>
     public GameObject CloseupButton(int id)
     {
@@ -260,6 +305,38 @@ public class LevelScene<T> where T : Level
         setup?.Invoke(c);
         go.SetActive(true);
         return c;
+    }
+
+    /// <summary>A slider at its start: it runs the travel from there along its axis and snaps to either end.</summary>
+    public Slider Slide(Component closeup, string name, Slider.SliderType type, float travel, bool on)
+    {
+        return Part<Slider>(closeup, name, sl =>
+        {
+            Vector3 p = sl.transform.position;
+            float a = type == Slider.SliderType.Horizontal ? p.x : p.y;
+            sl.direction = type;
+            sl.xMin = sl.yMin = Math.Min(a, a + travel);
+            sl.xMax = sl.yMax = Math.Max(a, a + travel);
+            sl.snap = true;
+            sl.snapPositions = new[] { a, a + travel };
+            sl.isEnabled = on;
+        });
+    }
+
+    /// <summary>Puts a script on the closeup's own field object (a blank one Player.Fill gave), placed on screen.</summary>
+    public C On<C>(Closeup closeup, GameObject go, Action<C> setup) where C : BaseComponent
+    {
+        Place(go);
+        C part = go.AddComponent<C>();
+        part.main = closeup;
+        setup(part);
+        return part;
+    }
+
+    /// <summary>The closeup's own field object made an item to pick up, with the inventory type it gives.</summary>
+    public Interactable Pick(Closeup closeup, GameObject go, string itemId)
+    {
+        return On<Interactable>(closeup, go, i => { i.interactableType = Interactable.InteractableType.Pickable; i.id = itemId; });
     }
 
     /// <summary>An item to pick up, with the inventory type it gives.</summary>

@@ -61,7 +61,7 @@ public class InLevelTests
         GameObject copy = null;
         Level4 level = Fixture.Enter<Level4>(4, s =>
         {
-            s.Closeup<Closeup4_1>(1, 0, c => { s.Tap(c, "puzzle"); copy = new GameObject("orangeItem"); copy.transform.SetParent(c.transform); });
+            s.Closeup<Closeup4_1>(1, 0, c => { s.Tap(c, "puzzle"); copy = Fixture.Child(c.gameObject, "orangeItem"); });
             s.Closeup<Juicer>(2, 1, c =>
             {
                 c.orange = s.Part<Rotator>(c, "orangeObj", r => { r.maxValue = 2000; r.snap = true; r.snapAngles = new[] { -90f }; });
@@ -278,7 +278,7 @@ public class InLevelTests
         Fixture.Enter<Level1>(1, s =>
         {
             Level1Scene(s);
-            (tile = new GameObject("tile")).transform.SetParent(s.level.water.transform);
+            tile = Fixture.Child(s.level.water, "tile");
             alone = new GameObject("tileAlone");
             foreach (GameObject water in new[] { s.level.water, alone }) { water.AddComponent<PlanarReflection>(); water.AddComponent<WaterBase>(); }
             foreach (GameObject t in new[] { tile, alone }) { t.AddComponent<WaterTile>(); t.AddComponent<MeshRenderer>(); }

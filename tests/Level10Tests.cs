@@ -29,19 +29,18 @@ public class Level10Tests
                 // Scene angles the six elements start at; the taps below bring them to {60,0,-60,240,180,120}.
                 c.elements = new[] { 180, 60, 0, 0, 240, 180 }.Select(a =>
                 {
-                    var e = new GameObject("element");
-                    e.transform.SetParent(c.transform);
+                    var e = Fixture.Child(c.gameObject, "element");
                     e.transform.rotation = Quaternion.Euler(0, 0, a);
                     return e;
                 }).ToList();
                 Children(c.cogs, 7, "cog");
                 c.rotatorSprites = new[] { Resources.Load<Sprite>("off"), Resources.Load<Sprite>("on") };
                 c.renderers = c.elements.Select(e => e.AddComponent<SpriteRenderer>()).ToArray();
-                clampTap = s.Tap(Areas(c), "clamp");
-                elementsTap = s.Tap(Areas(c), "elements");
+                clampTap = s.Area(c, "clamp");
+                elementsTap = s.Area(c, "elements");
             });
             s.Closeup<Closeup>(4);
-            s.Closeup<Closeup10_5>(5, 0, c => s.Tap(Areas(c), "doorLeft"));
+            s.Closeup<Closeup10_5>(5, 0, c => s.Area(c, "doorLeft"));
             buttonLock = s.Closeup<Closeup10_6>(6, 5, c =>
             {
                 for (int i = 0; i < 10; i++)
@@ -55,14 +54,9 @@ public class Level10Tests
         });
     }
 
-    static GameObject Areas(Component c)
-    {
-        return c.transform.FindChild("TapAreas").gameObject;
-    }
-
     static Transform Children(GameObject parent, int n, string name)
     {
-        for (int i = 0; i < n; i++) new GameObject(name).transform.SetParent(parent.transform);
+        for (int i = 0; i < n; i++) Fixture.Child(parent, name);
         return parent.transform;
     }
 

@@ -13,19 +13,18 @@ public class Level11Tests
         return Fixture.Enter<Level11>(11, s =>
         {
             foreach (int b in new[] { 1, 3 }) s.CloseupButton(b);
-            var light = new GameObject("light");
-            light.transform.SetParent(s.main.transform);
-            foreach (string n in new[] { "black", "white" }) Child(light, n).AddComponent<SpriteRenderer>().gameObject.SetActive(false);
+            var light = Fixture.Child(s.main, "light");
+            foreach (string n in new[] { "black", "white" }) Fixture.Child(light, n).AddComponent<SpriteRenderer>().gameObject.SetActive(false);
             s.level.lights = new[] { light };
             s.Closeup<Closeup11_1>(1, 0, c => s.Tap(c, "puzzleTap"));
             s.Closeup<Closeup11_2>(2, 1, c => Untangle(s, c));
-            s.Closeup<Closeup11_3>(3, 0, c => s.Tap(c.transform.FindChild("TapAreas").gameObject, "lockTap"));
+            s.Closeup<Closeup11_3>(3, 0, c => s.Area(c, "lockTap"));
             s.Closeup<Closeup11_4>(4, 3, c =>
             {
                 for (int i = 0; i < 8; i++)
                 {
                     var t = s.Tap(c, "slider" + i).AddComponent<SliderToggle>();
-                    t.id = i; t.main = c; t.band = Child(t.gameObject, "band");
+                    t.id = i; t.main = c; t.band = Fixture.Child(t.gameObject, "band");
                 }
             });
             s.Closeup<Closeup11_5>(5, 0);
@@ -39,13 +38,6 @@ public class Level11Tests
                 r.snapAngles = new[] { 0f, -45f, -90f, -135f, -180f };
             });
         });
-    }
-
-    static GameObject Child(GameObject parent, string name)
-    {
-        var go = new GameObject(name);
-        go.transform.SetParent(parent.transform);
-        return go;
     }
 
     /// <summary>Four squares, a at (-3,1), b at (1,1), c at (1,-3), d at (-3,-3), joined a-c and b-d: the lines cross.</summary>
@@ -63,7 +55,7 @@ public class Level11Tests
         g.squares = Enumerable.Range(0, 4).Select(i => s.Part<Square>(g, "square" + "abcd"[i], q =>
         {
             q.id = i; q.game = g; q.relatedSwitch = g.switches[i].gameObject;
-            q.innerSquare = Child(q.gameObject, "inner");
+            q.innerSquare = Fixture.Child(q.gameObject, "inner");
             q.transform.position = at[i];
             q.gameObject.AddComponent<BoxCollider2D>();
         })).ToArray();

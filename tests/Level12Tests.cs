@@ -14,14 +14,14 @@ public class Level12Tests
     {
         return Fixture.Enter<Level12>(12, s =>
         {
-            s.level.lights = new[] { Child(s.main, "light") };
+            s.level.lights = new[] { Fixture.Child(s.main, "light") };
             foreach (int b in new[] { 1, 3, 4, 6, 8 }) s.CloseupButton(b);
             foreach (string n in new[] { "BucketNoPicker", "Picker", "Belt" }) s.Pickable(s.main.transform, n, "Room12" + n);
             s.Closeup<Closeup12_1>(1, 0, c => Taps(s, c, "exitTap", "mainCamTap"));
             s.Closeup<Closeup12_2>(2, 1, c =>
             {
                 Taps(s, c, "cogTap", "buttonTap");
-                for (int i = 0; i < 3; i++) Child(c.cogs, "cog");
+                for (int i = 0; i < 3; i++) Fixture.Child(c.cogs, "cog");
                 c.buttonCover.transform.position = new Vector3(2.2f, 0, 0);
                 c.rodStartPosition = new Vector3[2];
                 c.buttons = Enumerable.Range(1, 3).Select(i => s.Part<Slider>(c, "button" + i, b =>
@@ -56,7 +56,7 @@ public class Level12Tests
             s.Closeup<Closeup12_6>(6, 0, c =>
             {
                 Taps(s, c, "puzzleTap", "boxTap");
-                for (int i = 0; i < 4; i++) Child(c.boxes, "box");
+                for (int i = 0; i < 4; i++) Fixture.Child(c.boxes, "box");
                 c.hint = s.Pickable(c, "hint", "Room12HintCircles").gameObject;
                 c.cogMold = s.Pickable(c, "moldPick", "Room12CogMold").gameObject;
                 c.hint.SetActive(false);
@@ -67,27 +67,18 @@ public class Level12Tests
                 for (int i = 0; i < 16; i++)
                     s.Part<LockSlider>(c.sliders.transform, "slider" + i, l => { l.main = c; l.id = i / 2; l.gameObject.AddComponent<BoxCollider2D>(); });
             });
-            s.Closeup<Closeup12_8>(8, 0, c => { Taps(s, c, "pressureTap"); c.smoke = Blanks(c, 4); });
+            s.Closeup<Closeup12_8>(8, 0, c => { Taps(s, c, "pressureTap"); c.smoke = Fixture.Blanks(c, "smoke", 4); });
             s.Closeup<Closeup12_9>(9, 8, c =>
             {
-                c.smoke = Blanks(c, 4);
+                c.smoke = Fixture.Blanks(c, "smoke", 4);
                 c.rotators = Enumerable.Range(0, 3).Select(i => s.Part<Rotator>(c.handles.transform, "handle" + i, r => { r.main = c; r.targetAngle = r.currentAngle = 0; })).ToArray();
             });
         });
     }
 
-    static GameObject Child(GameObject parent, string name)
-    {
-        var go = new GameObject(name);
-        go.transform.SetParent(parent.transform);
-        return go;
-    }
-
-    static GameObject[] Blanks(Component c, int n) { return Enumerable.Range(0, n).Select(i => Child(c.gameObject, "smoke")).ToArray(); }
-
     static void Taps(LevelScene<Level12> s, Closeup c, params string[] names)
     {
-        foreach (string n in names) s.Tap(c.transform.FindChild("TapAreas").gameObject, n);
+        foreach (string n in names) s.Area(c, n);
     }
 
     static Vector3 At(float degrees)
@@ -102,7 +93,7 @@ public class Level12Tests
         return Resources.FindObjectsOfTypeAll<BoxCollider2D>().Last(b => b.name == name && b.enabled && b.gameObject.activeInHierarchy).gameObject;
     }
 
-    static void Tap(string name, float wait = 1f) { Player.Tap(Find(name)); Player.Run(wait); }
+    static void Tap(string name, float wait = 1f) { Fixture.Tap(Find(name), wait); }
 
     static void Use(string item, string tap) { Fixture.Select(item); Tap(tap); }
 

@@ -22,8 +22,8 @@ public class Level13Tests
             tank = s.Closeup<Closeup13_1>(1, 0, c =>
             {
                 c.matchTapArea = s.Part<UseTarget>(c, "matchTapArea", u => { u.id = "Room13Match"; u.isEnabled = false; });
-                s.Tap(Areas(c), "hydrantTap");
-                s.Tap(Areas(c), "oilTankTap");
+                s.Area(c, "hydrantTap");
+                s.Area(c, "oilTankTap");
             });
             valve = s.Closeup<Closeup13_2>(2, 1, c =>
                 c.wheel = s.Part<Rotator>(c, "wheel", r => { r.targetAngle = r.currentAngle = r.minAngle = r.maxAngle = 0; }).gameObject);
@@ -32,7 +32,7 @@ public class Level13Tests
                 c.redLights = Lights(c, 6);
                 c.yellowLights = Lights(c, 6);
                 c.greenLights = Lights(c, 6);
-                s.Tap(Areas(c), "pipesTap");
+                s.Area(c, "pipesTap");
                 s.Tap(c, "1");
                 s.Tap(c, "2");
             });
@@ -49,9 +49,9 @@ public class Level13Tests
                 c.arrow.transform.position = new Vector3(-0.5f, -0.635f, 0);
                 Child(c.lockSliders, "slider1");
                 Child(c.lockSliders, "slider2");
-                btnTap = s.Tap(Areas(c), "btnTap");
+                btnTap = s.Area(c, "btnTap");
             });
-            s.Closeup<Closeup13_6>(6, 0, c => s.Tap(Areas(c), "doorTap"));
+            s.Closeup<Closeup13_6>(6, 0, c => s.Area(c, "doorTap"));
             s.Closeup<Closeup13_7>(7, 6);
             s.Closeup<Closeup13_8>(8);
             rings = s.Closeup<Closeup13_9>(9, 0, c =>
@@ -68,17 +68,11 @@ public class Level13Tests
         });
     }
 
-    static GameObject Areas(Component c)
-    {
-        return c.transform.FindChild("TapAreas").gameObject;
-    }
-
     static Transform Child(GameObject parent, string name)
     {
-        var go = new GameObject(name);
-        go.transform.SetParent(parent.transform);
-        go.transform.localPosition = new Vector3(0, 1.05f, 0);
-        return go.transform;
+        Transform t = Fixture.Child(parent, name).transform;
+        t.localPosition = new Vector3(0, 1.05f, 0);
+        return t;
     }
 
     static GameObject[] Lights(Component c, int n)
@@ -112,18 +106,6 @@ public class Level13Tests
         return Enumerable.Range(0, ring.transform.childCount).Select(i => ring.transform.GetChild(i).name).ToArray();
     }
 
-    static void Tap(GameObject go, float wait = 1f)
-    {
-        Player.Tap(go);
-        Player.Run(wait);
-    }
-
-    static void Use(string item, string target)
-    {
-        Fixture.Select(item);
-        Fixture.Tap(target);
-    }
-
     [Fact]
     public void PlaysToTheExplodedDoor()
     {
@@ -131,14 +113,14 @@ public class Level13Tests
         foreach (var item in new[] { "Room13Barrel", "Room13Hose", "Room13Fitil", "Room13Match" }) Fixture.Tap(item);
 
         Fixture.Tap("closeupBtn9");
-        foreach (var ring in new[] { rings.rotator1, rings.rotator2, rings.rotator3 }) Tap(ring);
+        foreach (var ring in new[] { rings.rotator1, rings.rotator2, rings.rotator3 }) Fixture.Tap(ring);
         Fixture.Back();
 
         Fixture.Tap("closeupBtn1");
-        Use("Room13Barrel", "oilTankTap");
-        Use("Room13Hose", "oilTankTap");
+        Fixture.Use("Room13Barrel", "oilTankTap");
+        Fixture.Use("Room13Hose", "oilTankTap");
         Fixture.Tap("hydrantTap");
-        Tap(valve.wheel);
+        Fixture.Tap(valve.wheel);
         Assert.Equal(-180f, valve.wheel.GetComponent<Rotator>().currentAngle);
         Assert.True(tank.barrelFull.activeSelf);
         Fixture.Back();
@@ -147,11 +129,11 @@ public class Level13Tests
         Fixture.Back();
 
         Fixture.Tap("closeupBtn6");
-        Use("Room13BarrelFull", "doorTap");
-        Use("Room13Fitil", "doorTap");
+        Fixture.Use("Room13BarrelFull", "doorTap");
+        Fixture.Use("Room13Fitil", "doorTap");
         Fixture.Back();
         Fixture.Tap("closeupBtn1");
-        Use("Room13Match", "matchTapArea");
+        Fixture.Use("Room13Match", "matchTapArea");
         Player.Run(3f);
         Assert.Equal(5, level.currentCloseupId);
         Fixture.Tap("doorTap");
@@ -167,21 +149,21 @@ public class Level13Tests
         Player.Run(0.5f);
         GameObject ring1 = rings.rotator1, ring2 = rings.rotator2;
         Player.Tap(ring1);
-        Tap(ring2);
+        Fixture.Tap(ring2);
         Assert.Equal(new[] { "teal", "teal", "teal", "yellow" }, Colours(ring1));
         Assert.Equal(new[] { "red", "red", "teal", "red" }, Colours(ring2));
-        Tap(ring1);
+        Fixture.Tap(ring1);
         Assert.Equal(new[] { "yellow", "teal", "teal", "teal" }, Colours(ring1));
         Assert.Equal(180f, ring1.transform.localEulerAngles.z, 1);
 
         rings.ResetSideRotators();
         Assert.Equal(new[] { "teal", "teal", "yellow", "teal" }, Colours(ring1));
         Assert.Equal(0f, ring1.transform.localEulerAngles.z, 1);
-        Tap(ring1);
-        Tap(ring2);
+        Fixture.Tap(ring1);
+        Fixture.Tap(ring2);
         Assert.True(ring1.GetComponent<BoxCollider>().enabled);
         Assert.Equal(0f, valve.wheel.GetComponent<Rotator>().minAngle);
-        Tap(rings.rotator3);
+        Fixture.Tap(rings.rotator3);
         Assert.False(ring1.GetComponent<BoxCollider>().enabled);
         Assert.Equal(-180f, valve.wheel.GetComponent<Rotator>().minAngle);
         Assert.Empty(Player.errors);
@@ -194,19 +176,19 @@ public class Level13Tests
         Fixture.Tap("closeupBtn3");
         Fixture.Tap("pipesTap");
         Assert.True(pipeA.isRotatedCorrectly1);
-        Tap(pipeA.gameObject, 1.5f);
+        Fixture.Tap(pipeA, 1.5f);
         Assert.Equal(270f, pipeA.transform.localEulerAngles.z, 1);
         Assert.False(pipeA.isRotatedCorrectly1);
         Assert.True(pipeA.isRotatedCorrectly2);
-        Tap(pipeB.gameObject, 1.5f);
-        Tap(pipeB.gameObject, 1.5f);
+        Fixture.Tap(pipeB, 1.5f);
+        Fixture.Tap(pipeB, 1.5f);
         Assert.True(pipeB.isRotatedCorrectly1);
         Assert.False(level.pipesPuzzleComplete);
 
-        Tap(pipeC.gameObject, 1.5f);
+        Fixture.Tap(pipeC, 1.5f);
         Assert.True(level.pipesPuzzleComplete);
         Assert.True(panel.pipesComplete.activeSelf);
-        Assert.False(Areas(panel).transform.FindChild("pipesTap").gameObject.activeSelf);
+        Assert.False(Fixture.Areas(panel).transform.FindChild("pipesTap").gameObject.activeSelf);
         Assert.True(panel.yellowLights[0].activeSelf);
         Assert.True(panel.redLights[1].activeSelf);
         Assert.Empty(Player.errors);
@@ -219,7 +201,7 @@ public class Level13Tests
         Fixture.Tap("closeupBtn3");
         Fixture.Tap("1");
         Assert.True(timing.offLight.activeSelf);
-        Tap(btnTap);
+        Fixture.Tap(btnTap);
         Assert.Equal(-0.5f, timing.arrow.transform.position.x, 3);
         Fixture.Back();
 
@@ -232,13 +214,13 @@ public class Level13Tests
         Assert.True(timing.yellowLight.activeSelf);
 
         GameObject slider1 = timing.lockSliders.transform.GetChild(0).gameObject;
-        for (int i = 0; i < 4; i++) Tap(btnTap, 0.05f);
+        for (int i = 0; i < 4; i++) Fixture.Tap(btnTap, 0.05f);
         Player.Run(1f);
         Assert.Equal(1.05f, slider1.transform.position.y, 3);
         Assert.Equal(0, level.timingPuzzleState);
 
-        Tap(btnTap, 0.05f);
-        Tap(btnTap, 1.5f);
+        Fixture.Tap(btnTap, 0.05f);
+        Fixture.Tap(btnTap, 1.5f);
         Player.Run(1f);
         Assert.Equal(1, level.timingPuzzleState);
         Assert.True(timing.greenLight.activeSelf);

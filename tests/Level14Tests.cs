@@ -21,7 +21,7 @@ public class Level14Tests
         {
             box = s.Closeup<Closeup14_1>(1, 0, c =>
             {
-                s.Tap(Areas(c), "lockTap");
+                s.Area(c, "lockTap");
                 s.Tap(c, "schemeTap");
                 c.schemeHintBig.SetActive(false);
                 Interactable key = s.Pickable(c, "Room14Key", "Room14Key");
@@ -31,7 +31,7 @@ public class Level14Tests
             s.Closeup<Closeup>(2);
             pinLock = s.Closeup<Closeup14_3>(3, 1, c =>
             {
-                s.Tap(Areas(c), "lockTap");
+                s.Area(c, "lockTap");
                 c.paperClips.SetActive(false);
                 c.blocker.transform.position = new Vector3(9, 0, 0);
                 // One pin a set: the upper clip folds the first, the lower clip the second.
@@ -43,7 +43,7 @@ public class Level14Tests
             for (int i = 7; i <= 8; i++) s.Closeup<Closeup>(i);
             cab = s.Closeup<Closeup14_9>(9, 0, c =>
             {
-                s.Tap(Areas(c), "keyTap");
+                s.Area(c, "keyTap");
                 c.key.SetActive(false);
                 c.lightGreen.SetActive(false);
                 c.wheel = Dial(s, c, "wheel", 0).gameObject;
@@ -69,11 +69,6 @@ public class Level14Tests
             foreach (var item in Items) s.Pickable(s.main.transform, item, item);
             foreach (int id in new[] { 1, 9, 11 }) s.CloseupButton(id);
         });
-    }
-
-    static GameObject Areas(Component c)
-    {
-        return c.transform.FindChild("TapAreas").gameObject;
     }
 
     static GameObject Clip(LevelScene<Level14> s, Closeup14_3 c, GameObject pins, int id, float y, int order)
@@ -116,27 +111,12 @@ public class Level14Tests
     }
 
     // Slides a paperclip two units right and holds it there until it has caught up.
-    static void Slide(GameObject clip)
-    {
-        Vector3 start = Player.ScreenPoint(clip), p = clip.transform.position;
-        Vector3 end = Camera.main.WorldToScreenPoint(new Vector3(p.x + 2, p.y, 0));
-        Player.Press(start);
-        for (int i = 1; i <= 10; i++) Player.Move(Vector3.Lerp(start, end, i / 10f));
-        Player.Run(0.5f);
-        Player.Release();
-        Player.Run(1);
-    }
+    static void Slide(GameObject clip) { Fixture.Drag(clip, new Vector3(2, 0, 0), hold: 0.5f); }
 
     // Drags the block by a number of tiles right (x) and down (y).
     void Drag(Block14 block, float x, float y)
     {
         Fixture.Drag(block.gameObject, new Vector3(x * puzzle.gridSize.x, -y * puzzle.gridSize.y, 0));
-    }
-
-    static void Use(string item, string target)
-    {
-        Fixture.Select(item);
-        Fixture.Tap(target);
     }
 
     [Fact]
@@ -156,7 +136,7 @@ public class Level14Tests
         Assert.False(box.schemeHintBig.activeSelf);
         Fixture.Tap("closeupBtn1");
         Fixture.Tap("lockTap");
-        Use("Room14Sperc", "lockTap");
+        Fixture.Use("Room14Sperc", "lockTap");
         Slide(clipUp);
         Slide(clipDown);
         Assert.Equal(0, level.currentCloseupId);
@@ -169,9 +149,9 @@ public class Level14Tests
         Assert.Equal(5, level.currentCloseupId);
         Fixture.Back();
         Fixture.Tap("closeupBtn9");
-        Use("Room14Clothwet", "windowDirty");
+        Fixture.Use("Room14Clothwet", "windowDirty");
         Fixture.Tap("keyTap");
-        Use("Room14Key", "keyHole");
+        Fixture.Use("Room14Key", "keyHole");
         Fixture.Turn(keyView.key, -90);
         Assert.Equal(8, level.currentCloseupId);
         Assert.True(cab.key.activeSelf);
@@ -215,7 +195,7 @@ public class Level14Tests
         Assert.Equal(2, level.currentCloseupId);
         Slide(clipDown);
         Assert.Equal(0, level.currentCloseupId);
-        Assert.False(Areas(box).transform.FindChild("lockTap").gameObject.activeSelf);
+        Assert.False(Fixture.Areas(box).transform.FindChild("lockTap").gameObject.activeSelf);
         Fixture.Tap("Room14Key");
         Assert.NotNull(Fixture.Item("Room14Key"));
         Assert.Empty(Player.errors);
@@ -251,7 +231,7 @@ public class Level14Tests
 
         Inventory.instance.CollectItem("Room14Key", new Vector2(), true);
         Fixture.Tap("keyTap");
-        Use("Room14Key", "keyHole");
+        Fixture.Use("Room14Key", "keyHole");
         Fixture.Turn(keyView.key, -40);
         Assert.Equal(9, level.currentCloseupId);
         Fixture.Turn(keyView.key, -90);
@@ -261,7 +241,7 @@ public class Level14Tests
 
         // Clean window, no power: the wheel turns but springs back, and the train stays.
         Inventory.instance.CollectItem("Room14Clothwet", new Vector2(), true);
-        Use("Room14Clothwet", "windowDirty");
+        Fixture.Use("Room14Clothwet", "windowDirty");
         Fixture.Turn(cab.wheel, -300);
         Assert.Equal(0f, wheel.targetAngle);
         Assert.True(wheel.isEnabled);

@@ -1,6 +1,5 @@
 // Level 15 (the train hall): a fixture scene with the eleven closeups the way out needs, the path to
 // the train leaving through the melted gate, and the rules of the steam machine and the wheel.
-using System;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -23,9 +22,9 @@ public class Level15Tests
         {
             s.Closeup<Closeup15_1>(1, 0, c =>
             {
-                Item(s, c, c.hammer, "Room15Hammer");
-                Item(s, c, c.cutter, "Room15Cutter");
-                s.Tap(Areas(c), "puzzleTap");
+                s.Pick(c, c.hammer, "Room15Hammer").isEnabled = false;
+                s.Pick(c, c.cutter, "Room15Cutter").isEnabled = false;
+                s.Area(c, "puzzleTap");
             });
             s.Closeup<Closeup15_2>(2, 1, c =>
             {
@@ -43,7 +42,7 @@ public class Level15Tests
             s.Closeup<Closeup15_3>(3, 0, c =>
             {
                 c.barriers = Kids<Transform>(c, 3).Select(t => t.gameObject).ToArray();
-                foreach (var n in new[] { "puzzleTap", "machineTap" }) s.Tap(Areas(c), n);
+                foreach (var n in new[] { "puzzleTap", "machineTap" }) s.Area(c, n);
             });
             s.Closeup<Closeup15_4>(4, 3, c => rings = new[] { 72, 144 }.Select(a => s.Part<PuzzleRing>(c.rings.transform, "ring" + a, r =>
             {
@@ -61,26 +60,26 @@ public class Level15Tests
                     w.gameObject.AddComponent<SpriteRenderer>();
                 })).ToArray();
                 c.handleBar = s.Part<Rotator>(c, "handleBar", r => { r.minValue = -40; r.maxValue = 40; r.targetAngle = r.currentAngle = 0; });
-                s.Tap(Areas(c), "plugTap");
+                s.Area(c, "plugTap");
             });
             s.Closeup<Closeup15_6>(6, 0, c =>
             {
-                Item(s, c, c.laserGun, "Room15Turret");
-                foreach (var n in new[] { "controlsTap", "chestTap" }) s.Tap(Areas(c), n);
+                s.Pick(c, c.laserGun, "Room15Turret").isEnabled = false;
+                foreach (var n in new[] { "controlsTap", "chestTap" }) s.Area(c, n);
             });
             briefcase = s.Closeup<Closeup15_7>(7, 6, c =>
             {
                 foreach (var (go, id) in new[] { (c.powderCup, "Room15CupPowder"), (c.brush, "Room15Brush"), (c.magnifier, "Room15Magnifier") })
-                    Item(s, c, go, id);
-                Add<Slider>(s, c, c.barrierLever, l => { l.isEnabled = false; l.yMin = (l.yMax = l.transform.position.y) - 2; });
-                s.Tap(Areas(c), "briefCaseCover");
+                    s.Pick(c, go, id).isEnabled = false;
+                s.On<Slider>(c, c.barrierLever, l => { l.isEnabled = false; l.yMin = (l.yMax = l.transform.position.y) - 2; });
+                s.Area(c, "briefCaseCover");
             });
             chest = s.Closeup<Closeup15_8>(8, 6, c =>
             {
                 c.textBoxes = Kids<Text>(c, 3);
                 for (int d = 0; d < 10; d++) s.Tap(c.puzzleTaps, "key" + d);
             });
-            s.Closeup<Closeup15_9>(9, 0, c => s.Tap(Areas(c), "turretTap"));
+            s.Closeup<Closeup15_9>(9, 0, c => s.Area(c, "turretTap"));
             s.Closeup<Closeup15_10>(10, 0, c =>
             {
                 c.symbols.SetActive(false);
@@ -90,11 +89,11 @@ public class Level15Tests
                     t.gameObject.AddComponent<BoxCollider2D>();
                 })).ToArray();
                 foreach (var col in Kids<Transform>(c.lights.transform, 4)) Kids<Transform>(col, 2);
-                s.Tap(Areas(c), "padlockTap");
-                s.Tap(Areas(c), "contactsTap").SetActive(false);
+                s.Area(c, "padlockTap");
+                s.Area(c, "contactsTap").SetActive(false);
             });
             train = s.Closeup<Closeup15_11>(11, 0, c =>
-                Add<Rotator>(s, c, c.wheel, r => { r.isEnabled = false; r.targetAngle = r.currentAngle = 0; }));
+                s.On<Rotator>(c, c.wheel, r => { r.isEnabled = false; r.targetAngle = r.currentAngle = 0; }));
             s.Pickable(s.main.transform, "steamCap", "Room15SteamCap");
             foreach (int id in new[] { 1, 3, 6, 9, 10, 11 }) s.CloseupButton(id);
         });
@@ -102,43 +101,13 @@ public class Level15Tests
 
     static Sprite[] Sprites() => new[] { Resources.Load<Sprite>("off"), Resources.Load<Sprite>("on") };
 
-    static GameObject Areas(Component c) => c.transform.FindChild("TapAreas").gameObject;
-
     static T[] Kids<T>(Component parent, int n) where T : Component
     {
         return Enumerable.Range(0, n).Select(i =>
         {
-            var go = new GameObject(typeof(T).Name + i);
-            go.transform.SetParent(parent.transform);
+            var go = Fixture.Child(parent.gameObject, typeof(T).Name + i);
             return typeof(T) == typeof(Transform) ? (T)(Component)go.transform : go.AddComponent<T>();
         }).ToArray();
-    }
-
-    // A scene object the code holds by field, given its own spot and a script.
-    static void Add<T>(LevelScene<Level15> s, Closeup c, GameObject go, Action<T> setup) where T : BaseComponent
-    {
-        s.Place(go);
-        T t = go.AddComponent<T>();
-        t.main = c;
-        setup(t);
-    }
-
-    // A pickable that the closeup enables once its puzzle is solved.
-    static void Item(LevelScene<Level15> s, Closeup c, GameObject go, string id)
-    {
-        Add<Interactable>(s, c, go, i => { i.interactableType = Interactable.InteractableType.Pickable; i.id = id; i.isEnabled = false; });
-    }
-
-    static void Tap(Component c, float wait = 1f)
-    {
-        Player.Tap(c.gameObject);
-        Player.Run(wait);
-    }
-
-    static void Use(string item, string target)
-    {
-        Fixture.Select(item);
-        Fixture.Tap(target);
     }
 
     [Fact]
@@ -147,27 +116,27 @@ public class Level15Tests
         Level15 level = Enter();
         Fixture.Tap("closeupBtn1");
         Fixture.Tap("puzzleTap");
-        foreach (var r in rotators) Tap(r);
+        foreach (var r in rotators) Fixture.Tap(r);
         Assert.Equal(0, level.currentCloseupId);
         foreach (var n in new[] { "hammer", "cutter" }) Fixture.Tap(n);
         Fixture.Back();
 
         Fixture.Tap("closeupBtn10");
-        Use("Room15Hammer", "padlockTap");
+        Fixture.Use("Room15Hammer", "padlockTap");
         for (int i = 0; i < 3; i++) Fixture.Tap("padlockTap");
-        foreach (int i in new[] { 0, 1, 2, 2, 3, 3 }) Tap(symbols[i]);
+        foreach (int i in new[] { 0, 1, 2, 2, 3, 3 }) Fixture.Tap(symbols[i]);
         Fixture.Tap("contactsTap", 5);
         Assert.Equal(-1, level.currentCloseupId);
 
         Fixture.Tap("closeupBtn6");
         Fixture.Tap("controlsTap");
-        Use("Room15Cutter", "briefCaseCover");
+        Fixture.Use("Room15Cutter", "briefCaseCover");
         foreach (var n in new[] { "briefCaseCover", "powderCup", "brush", "magnifier" }) Fixture.Tap(n);
         Fixture.Select("Room15Brush");
         Fixture.Select("Room15CupPowder");
         Fixture.Back();
         Fixture.Tap("chestTap");
-        Use("Room15BrushPowder", "key0");
+        Fixture.Use("Room15BrushPowder", "key0");
         Assert.True(chest.powder.activeSelf);
         foreach (var k in new[] { "key6", "key2", "key7" }) Fixture.Tap(k);
         Player.Run(1);
@@ -175,20 +144,20 @@ public class Level15Tests
         Fixture.Back();
 
         Fixture.Tap("closeupBtn9");
-        Use("Room15Turret", "turretTap");
-        Use("Room15Magnifier", "turretTap");
+        Fixture.Use("Room15Turret", "turretTap");
+        Fixture.Use("Room15Magnifier", "turretTap");
         Fixture.Tap("turretTap", 4);
         Assert.True(level.laser.useArc && level.laser.gameObject.activeSelf && !train.doorCover.activeSelf);
 
         Fixture.Tap("steamCap");
         Fixture.Tap("closeupBtn3");
         Fixture.Tap("puzzleTap");
-        Tap(rings[0]);
-        Tap(rings[1]);
-        Tap(rings[1], 3);
+        Fixture.Tap(rings[0]);
+        Fixture.Tap(rings[1]);
+        Fixture.Tap(rings[1], 3);
         Fixture.Tap("machineTap");
-        Use("Room15SteamCap", "plugTap");
-        foreach (int i in new[] { 0, 1, 2 }) Tap(switches[i]);
+        Fixture.Use("Room15SteamCap", "plugTap");
+        foreach (int i in new[] { 0, 1, 2 }) Fixture.Tap(switches[i]);
         Fixture.Turn(machine.handleBar.gameObject, 40);
         Player.Run(3);
         Assert.Equal(2, level.currentCloseupId);
@@ -214,9 +183,9 @@ public class Level15Tests
         level.CloseupAction("ringsPuzzlecomplete");
         Player.Run(2.5f);
         Fixture.Tap("machineTap");
-        foreach (int i in new[] { 0, 1, 2 }) Tap(switches[i]);
+        foreach (int i in new[] { 0, 1, 2 }) Fixture.Tap(switches[i]);
         Assert.Equal((28f, 0f), (machine.arrows[0].value, machine.arrows[1].value));
-        Use("Room15SteamCap", "plugTap");
+        Fixture.Use("Room15SteamCap", "plugTap");
         Assert.Equal((28f, 21f), (machine.arrows[0].value, machine.arrows[1].value));
         Assert.Equal(4, level.currentCloseupId);
 

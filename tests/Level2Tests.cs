@@ -16,10 +16,10 @@ public class Level2Tests
             piston = s.Pickable(s.main.transform, "pistonItem", "Level2Piston").gameObject;
             s.Closeup<Closeup2_1>(1, 0, c =>
             {
-                c.levers = Level1Tests.Blanks(c, 3);
-                meter1 = Level1Tests.Area(s, c, "meter1");
-                meter2 = Level1Tests.Area(s, c, "meter2");
-                meter3 = Level1Tests.Area(s, c, "meter3");
+                c.levers = Fixture.Blanks(c, "panel", 3);
+                meter1 = s.Area(c, "meter1");
+                meter2 = s.Area(c, "meter2");
+                meter3 = s.Area(c, "meter3");
             });
             s.Closeup<Closeup2_2>(2, 1, c => lever = (c.lever = s.Part<Rotator>(c, "lever", r =>
             {
@@ -33,15 +33,15 @@ public class Level2Tests
             });
             s.Closeup<Closeup2_4>(4, 0, c =>
             {
-                puzzle = Level1Tests.Area(s, c, "puzzle");
-                door4 = Level1Tests.Area(s, c, "door");
+                puzzle = s.Area(c, "puzzle");
+                door4 = s.Area(c, "door");
             });
             s.Closeup<Closeup2_5>(5, 4, c =>
             {
                 c.sliders = new Slider[4];
                 for (int i = 0; i < 4; i++)
-                    sliders[i] = (c.sliders[i] = Level1Tests.Slide(s, c, "slider" + (i + 1), Slider.SliderType.Horizontal, 1, true)).gameObject;
-                slider02 = (c.slider2 = Level1Tests.Slide(s, c, "slider02", Slider.SliderType.Vertical, -1, false)).gameObject;
+                    sliders[i] = (c.sliders[i] = s.Slide(c, "slider" + (i + 1), Slider.SliderType.Horizontal, 1, true)).gameObject;
+                slider02 = (c.slider2 = s.Slide(c, "slider02", Slider.SliderType.Vertical, -1, false)).gameObject;
                 cap = (c.cap = s.Part<Interactable>(c, "cap", i => i.isEnabled = false)).gameObject;
                 button = (c.button = s.Part<SpriteButton>(c, "button", b => b.gameObject.AddComponent<SpriteRenderer>())).gameObject;
                 button.SetActive(false);
@@ -57,8 +57,8 @@ public class Level2Tests
     // Sets a meter: opens the shared lever from it, turns the lever (clockwise is negative) and goes back.
     void Meter(GameObject meter, float degrees)
     {
-        Level1Tests.Tap(meter);
-        Level1Tests.Turn(lever, degrees);
+        Fixture.Tap(meter);
+        Fixture.Turn(lever, degrees);
         Fixture.Back();
     }
 
@@ -66,9 +66,9 @@ public class Level2Tests
     public void PlaysToTheEnd()
     {
         Level2 level = Enter();
-        Level1Tests.Tap(note);
-        Level1Tests.Tap(belt);
-        Level1Tests.Tap(piston);
+        Fixture.Tap(note);
+        Fixture.Tap(belt);
+        Fixture.Tap(piston);
         Fixture.Tap("closeupBtn1");
         Meter(meter1, -137);
         Meter(meter2, -72);
@@ -78,22 +78,22 @@ public class Level2Tests
 
         Fixture.Tap("closeupBtn3");
         Fixture.Select("Level2Belt");
-        Level1Tests.Tap(beltTapArea);
+        Fixture.Tap(beltTapArea);
         Fixture.Select("Level2Piston");
-        Level1Tests.Tap(pistonTapArea);
+        Fixture.Tap(pistonTapArea);
         Assert.True(level.powerOn);
         Fixture.Back();
 
         Fixture.Tap("closeupBtn4");
-        Level1Tests.Tap(puzzle);
-        Level1Tests.Drag(sliders[0], 1);
-        Level1Tests.Drag(sliders[1], 1);
-        Level1Tests.Tap(cap);
-        Level1Tests.Drag(slider02, 0, -1);
-        Level1Tests.Tap(button);
+        Fixture.Tap(puzzle);
+        Fixture.Drag(sliders[0], new Vector3(1, 0), 1, 0.5f);
+        Fixture.Drag(sliders[1], new Vector3(1, 0), 1, 0.5f);
+        Fixture.Tap(cap);
+        Fixture.Drag(slider02, new Vector3(0, -1), 1, 0.5f);
+        Fixture.Tap(button);
         Player.Run(5);
         Assert.Equal(3, level.currentCloseupId);
-        Level1Tests.Tap(door4);
+        Fixture.Tap(door4);
         Assert.Equal(2, Fixture.SavedRecord());
         Assert.Empty(Player.errors);
     }
@@ -102,7 +102,7 @@ public class Level2Tests
     public void TheMetersNeedAllThreeAnglesAndThenLock()
     {
         Level2 level = Enter();
-        Level1Tests.Tap(note);
+        Fixture.Tap(note);
         Fixture.Tap("closeupBtn1");
         Meter(meter1, -137);
         Meter(meter2, -72);
@@ -110,7 +110,7 @@ public class Level2Tests
         Player.Run(2);
         Assert.False(Closeup2_3.instance.moving);
         Assert.NotNull(Fixture.Item("Level2Note"));
-        Level1Tests.Tap(meter1);
+        Fixture.Tap(meter1);
         Assert.Equal(-47f, lever.GetComponent<Rotator>().targetAngle);
         Fixture.Back();
         Meter(meter3, -45);
@@ -118,7 +118,7 @@ public class Level2Tests
         Assert.True(Closeup2_3.instance.moving);
         Assert.Null(Fixture.Item("Level2Note"));
         Fixture.Tap("closeupBtn1");
-        Level1Tests.Tap(meter1);
+        Fixture.Tap(meter1);
         Assert.Equal(0, level.currentCloseupId);
         Assert.Empty(Player.errors);
     }
@@ -128,17 +128,17 @@ public class Level2Tests
     {
         Level2 level = Enter();
         level.OpenCloseup(5);
-        Level1Tests.Drag(sliders[0], 1);
-        Level1Tests.Drag(sliders[1], 1);
-        Level1Tests.Drag(sliders[2], 1);
-        Level1Tests.Tap(cap);
+        Fixture.Drag(sliders[0], new Vector3(1, 0), 1, 0.5f);
+        Fixture.Drag(sliders[1], new Vector3(1, 0), 1, 0.5f);
+        Fixture.Drag(sliders[2], new Vector3(1, 0), 1, 0.5f);
+        Fixture.Tap(cap);
         Assert.True(sliders[0].activeSelf);
-        Level1Tests.Drag(sliders[2], -1);
-        Level1Tests.Tap(cap);
+        Fixture.Drag(sliders[2], new Vector3(-1, 0), 1, 0.5f);
+        Fixture.Tap(cap);
         Assert.False(sliders[0].activeSelf);
-        Level1Tests.Tap(button);
-        Level1Tests.Drag(slider02, 0, -1);
-        Level1Tests.Tap(button);
+        Fixture.Tap(button);
+        Fixture.Drag(slider02, new Vector3(0, -1), 1, 0.5f);
+        Fixture.Tap(button);
         Assert.False(Closeup2_5.instance.moving);
 
         // Belt and piston fitted before the water runs: the power comes on with the water.
@@ -147,14 +147,14 @@ public class Level2Tests
         {
             Inventory.instance.CollectItem("Level2" + part, default, true);
             Fixture.Select("Level2" + part);
-            Level1Tests.Tap(part == "Belt" ? beltTapArea : pistonTapArea);
+            Fixture.Tap(part == "Belt" ? beltTapArea : pistonTapArea);
         }
         Assert.False(level.powerOn);
         level.CloseupAction("meterPuzzleReady");
         Assert.True(level.powerOn);
         Player.Run(1);
         level.OpenCloseup(5);
-        Level1Tests.Tap(button);
+        Fixture.Tap(button);
         Assert.True(Closeup2_5.instance.moving);
         Assert.Empty(Player.errors);
     }

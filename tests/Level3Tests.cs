@@ -22,7 +22,7 @@ public class Level3Tests
                 c.ropeTapArea = s.Part<UseTarget>(c, "ropeTapArea", u => u.id = "Level3Rope");
                 s.Part<UseTarget>(c, "wheelTapArea", u => u.id = "Level3Wheel");
                 s.Tap(c, "train");
-                trainDoor = s.Tap(Areas(c), "door");
+                trainDoor = s.Area(c, "door");
             });
             Closeup3_2 tube = s.Closeup<Closeup3_2>(2);
             s.Tap(tube, "puzzle");
@@ -38,7 +38,7 @@ public class Level3Tests
             signs = s.Closeup<Closeup3_6>(6, 2, c => c.signs = Row(s, c, "sign", "row", 5));
             s.Closeup<Closeup3_7>(7, 0, c =>
             {
-                sideDoor = s.Tap(Areas(c), "door");
+                sideDoor = s.Area(c, "door");
                 c.rope = s.Pickable(c, "ropeItem", "Level3Rope");
                 c.wheel = s.Pickable(c, "wheelItem", "Level3Wheel");
                 c.rope.isEnabled = c.wheel.isEnabled = false;
@@ -61,33 +61,14 @@ public class Level3Tests
         });
     }
 
-    static GameObject Areas(Component c)
-    {
-        return c.transform.FindChild("TapAreas").gameObject;
-    }
-
     // n objects the puzzle shows (all on at the start) and n tap objects named tap1..tapN.
     static GameObject[] Row(LevelScene<Level3> s, Closeup c, string name, string tap, int n)
     {
         return Enumerable.Range(1, n).Select(i =>
         {
             s.Tap(c, tap + i);
-            var go = new GameObject(name + i);
-            go.transform.SetParent(c.transform);
-            return go;
+            return Fixture.Child(c.gameObject, name + i);
         }).ToArray();
-    }
-
-    static void Tap(GameObject go, float wait = 1f)
-    {
-        Player.Tap(go);
-        Player.Run(wait);
-    }
-
-    static void Use(string item, string target)
-    {
-        Fixture.Select(item);
-        Fixture.Tap(target);
     }
 
     static readonly int[] SignTaps = { 4, 2, 3, 4, 2 };
@@ -97,13 +78,13 @@ public class Level3Tests
     {
         Level3 level = Enter();
         Fixture.Tap("closeupBtn3");
-        Tap(vinkelItem);
-        Tap(tubeItem);
+        Fixture.Tap(vinkelItem);
+        Fixture.Tap(tubeItem);
         Fixture.Back();
 
         Fixture.Tap("closeupBtn7");
-        Tap(sideDoor);
-        Use("Level3Vinkel", "vinkelTapArea");
+        Fixture.Tap(sideDoor);
+        Fixture.Use("Level3Vinkel", "vinkelTapArea");
         Fixture.Turn(Fixture.Find("vinkela"), -180);
         Player.Run(1.5f);
         Assert.Equal(6, level.currentCloseupId);
@@ -113,7 +94,7 @@ public class Level3Tests
         Fixture.Back();
 
         Fixture.Tap("closeupBtn2");
-        Use("Level3Tube", "tubeTapArea");
+        Fixture.Use("Level3Tube", "tubeTapArea");
         Fixture.Tap("puzzle");
         for (int row = 0; row < 5; row++)
             for (int k = 0; k < SignTaps[row]; k++) Fixture.Tap("row" + (row + 1), 0.3f);
@@ -129,13 +110,13 @@ public class Level3Tests
 
         Fixture.Tap("train");
         Fixture.Tap("coalTapArea");
-        Use("Level3Coal", "fireTapArea");
+        Fixture.Use("Level3Coal", "fireTapArea");
         Player.Run(1.5f);
-        Use("Level3Wheel", "wheelTapArea");
-        Use("Level3Rope", "ropeTapArea");
+        Fixture.Use("Level3Wheel", "wheelTapArea");
+        Fixture.Use("Level3Rope", "ropeTapArea");
         Fixture.Tap("train");
         Player.Run(5.5f);
-        Tap(trainDoor);
+        Fixture.Tap(trainDoor);
         Assert.Equal(3, Fixture.SavedRecord());
         Assert.Empty(Player.errors);
     }
@@ -189,7 +170,7 @@ public class Level3Tests
         level.OpenCloseup(1);
         Inventory.instance.CollectItem("Level3Rope");
         Player.Run(1);
-        Use("Level3Rope", "ropeTapArea");
+        Fixture.Use("Level3Rope", "ropeTapArea");
         Assert.False(train.hasRope);
         Assert.NotNull(Fixture.Item("Level3Rope"));
         Assert.Empty(Player.errors);

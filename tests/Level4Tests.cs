@@ -46,24 +46,24 @@ public class Level4Tests
             });
             s.Closeup<Closeup4_6>(6, 0, c =>
             {
-                s.Tap(Areas(c), "puzzle");
+                s.Area(c, "puzzle");
                 c.flyTapArea = s.Part<UseTarget>(c, "flyTapArea", u => u.id = "Level4Catcher");
             });
             gears = s.Closeup<Closeup4_7>(7, 6, c =>
             {
-                c.gears = Objects(c, "gear", 5);
+                c.gears = Fixture.Blanks(c, "gear", 5);
                 for (int i = 1; i <= 6; i++) s.Tap(c, "field" + i);
             });
             plant = s.Closeup<Closeup4_8>(8, 0, c =>
             {
-                s.Tap(Areas(c), "puzzle");
-                s.Tap(Areas(c), "flower");
+                s.Area(c, "puzzle");
+                s.Area(c, "flower");
                 c.syringe = s.Pickable(c, "syringeItem", "Level4Syringe");
             });
             blocks = s.Closeup<Closeup4_9>(9, 8, c =>
             {
                 c.blocks = Enumerable.Range(0, 4).Select(i => s.Part<Block>(c, "block" + i, b => b.main = c)).ToArray();
-                c.lamps = Objects(c, "lamp", 4);
+                c.lamps = Fixture.Blanks(c, "lamp", 4);
                 s.Tap(c, "wheel");
                 c.wheel.transform.position = c.GetTilePosition(new Vector2(1, 2));
                 s.Tap(c, "reset");
@@ -71,27 +71,6 @@ public class Level4Tests
             s.Pickable(s.main.transform, "orangeItem", "Level4Orange");
             foreach (int id in new[] { 1, 3, 5, 6, 8 }) s.CloseupButton(id);
         });
-    }
-
-    static GameObject Areas(Component c)
-    {
-        return c.transform.FindChild("TapAreas").gameObject;
-    }
-
-    static GameObject[] Objects(Component parent, string name, int n)
-    {
-        return Enumerable.Range(1, n).Select(i =>
-        {
-            var go = new GameObject(name + i);
-            go.transform.SetParent(parent.transform);
-            return go;
-        }).ToArray();
-    }
-
-    static void Use(string item, string target)
-    {
-        Fixture.Select(item);
-        Fixture.Tap(target);
     }
 
     // Moves on the block board: "W" turns the wheel; "2d3" slides block 2 three tiles down (d, u, l, r).
@@ -125,7 +104,7 @@ public class Level4Tests
 
         Fixture.Tap("closeupBtn1");
         Fixture.Tap("puzzle");
-        Use("Level4OrangeCut", "orangeTapArea");
+        Fixture.Use("Level4OrangeCut", "orangeTapArea");
         Fixture.Turn(Fixture.Find("orangeObj"), -1080);
         Player.Run(4.5f);
         for (int i = 0; i < 3; i++) Fixture.Tap("puzzle");
@@ -135,7 +114,7 @@ public class Level4Tests
         Fixture.Tap("puzzle");
         foreach (int f in new[] { 1, 2, 4, 5, 3, 2, 6 }) Fixture.Tap("field" + f, 0.7f);
         Player.Run(1.5f);
-        Use("Level4Catcher", "flyTapArea");
+        Fixture.Use("Level4Catcher", "flyTapArea");
         Fixture.Back();
 
         Fixture.Tap("closeupBtn8");
@@ -144,16 +123,16 @@ public class Level4Tests
         Assert.True(blocks.puzzleDone);
         Player.Run(1.5f);
         Fixture.Tap("syringeItem");
-        Use("Level4Fly", "flower");
+        Fixture.Use("Level4Fly", "flower");
         Fixture.Tap("flower");
-        Use("Level4Syringe", "flower");
+        Fixture.Use("Level4Syringe", "flower");
         Fixture.Select("Level4CupOrange");
         Fixture.Select("Level4SyringeFull");
         Fixture.Back();
 
         Fixture.Tap("closeupBtn3");
         Fixture.Tap("door");
-        Use("Level4CupAcid", "lock");
+        Fixture.Use("Level4CupAcid", "lock");
         Player.Run(3.5f);
         Fixture.Tap("door");
         Assert.False(level.doorMain.activeSelf);
@@ -169,7 +148,7 @@ public class Level4Tests
         level.OpenCloseup(2);
         Inventory.instance.CollectItem("Level4OrangeCut");
         Player.Run(1);
-        Use("Level4OrangeCut", "orangeTapArea");
+        Fixture.Use("Level4OrangeCut", "orangeTapArea");
         Fixture.Turn(Fixture.Find("orangeObj"), -720);
         Assert.Equal(0, cup.puzzleState);
         Fixture.Turn(Fixture.Find("orangeObj"), -360);
@@ -226,7 +205,7 @@ public class Level4Tests
         Assert.False(plant.plant.activeSelf);
         Inventory.instance.CollectItem("Level4Syringe");
         Player.Run(1);
-        Use("Level4Syringe", "flower");
+        Fixture.Use("Level4Syringe", "flower");
         Assert.NotNull(Fixture.Item("Level4Syringe"));
         Assert.Null(Fixture.Item("Level4SyringeFull"));
         Assert.Empty(Player.errors);

@@ -31,8 +31,7 @@ public class Level5Tests
             {
                 c.elipseHider.SetActive(false);
                 c.button.SetActive(false);
-                Transform areas = c.transform.FindChild("TapAreas");
-                s.Part<UseTarget>(areas, "door", u => { u.main = c; u.id = "Level5Circle"; });
+                s.Part<UseTarget>(Fixture.Areas(c).transform, "door", u => { u.main = c; u.id = "Level5Circle"; });
                 hider = Slide(s, c, "hider", -2, 4, -2);
                 circleLeft = Slide(s, c, "circleLeft", -4, -0.75f, -2);
                 circleRight = Slide(s, c, "circleRight", -6, 0.8f, 2);
@@ -65,7 +64,7 @@ public class Level5Tests
 
     static GameObject Door(Closeup c)
     {
-        return c.transform.FindChild("TapAreas").FindChild("door").gameObject;
+        return Fixture.Areas(c).transform.FindChild("door").gameObject;
     }
 
     [Fact]
@@ -79,8 +78,7 @@ public class Level5Tests
         Fixture.Tap("closeupBtn8");
         Fixture.Tap("door");
         Assert.Equal(8, level.currentCloseupId);
-        Fixture.Select("Level5Circle");
-        Fixture.Tap("door");
+        Fixture.Use("Level5Circle", "door");
         Assert.True(circleLock.elipseHider.activeSelf);
         Assert.False(shelf.circlePiece.activeSelf);
         Assert.False(exit.circlePiece.activeSelf);
@@ -106,8 +104,7 @@ public class Level5Tests
         Inventory.instance.CollectItem("Level5Circle");
         level.OpenCloseup(9);
         Player.Run(1);
-        Fixture.Select("Level5Circle");
-        Fixture.Tap("door");
+        Fixture.Use("Level5Circle", "door");
         Assert.False(Door(circleLock).activeSelf);
 
         Vector3 left = circleLeft.transform.position;

@@ -1,7 +1,6 @@
 // Level 6: the elevator hall. A fixture scene with what the path needs (knife, wires and battery, the
 // screen maze and card, the light-stacking puzzle, the two elevators with nut, gauge and number
 // wheels), the path to the elevator, and the rules of the maze, the stacking and the wheels.
-using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -13,7 +12,7 @@ public class Level6Tests
         return Fixture.Enter<Level6>(6, s =>
         {
             foreach (int b in new[] { 1, 4, 7, 8 }) s.CloseupButton(b);
-            s.Closeup<Closeup6_1>(1, 0, c => { c.screenOn.SetActive(false); s.Part<UseTarget>(c, "device", u => u.id = "Room6Battery"); Pick(s, c, c.card, "Room6Card"); });
+            s.Closeup<Closeup6_1>(1, 0, c => { c.screenOn.SetActive(false); s.Part<UseTarget>(c, "device", u => u.id = "Room6Battery"); s.Pick(c, c.card, "Room6Card"); });
             s.Closeup<Closeup6_2>(2, 1, c =>
             {
                 c.screenOn.SetActive(false);
@@ -27,15 +26,17 @@ public class Level6Tests
             s.Closeup<Closeup6_3>(3, 1);
             s.Closeup<Closeup6_4>(4, 0, c =>
             {
-                s.Tap(Areas(c), "elevator1"); s.Tap(Areas(c), "elevator2");
+                s.Area(c, "elevator1"); s.Area(c, "elevator2");
                 s.Part<UseTarget>(c, "puzzle", u => u.id = "Room6Card");
             });
             s.Closeup<Closeup6_5>(5, 4, c =>
             {
-                On<Interactable>(s, c, c.nut2, c.elevator2, i => i.interactableType = Interactable.InteractableType.Removeable);
-                Pick(s, c, c.gauge2, "Room6Gauge").transform.SetParent(c.elevator2.transform);
+                c.nut2.transform.SetParent(c.elevator2.transform);
+                s.On<Interactable>(c, c.nut2, i => i.interactableType = Interactable.InteractableType.Removeable);
+                s.Pick(c, c.gauge2, "Room6Gauge").transform.SetParent(c.elevator2.transform);
                 s.Part<UseTarget>(c.elevator1.transform, "gaugeBtn", u => { u.id = "Room6Gauge"; u.main = c; });
-                On<UseTarget>(s, c, c.gauge1, c.elevator1, u => u.id = "Room6Nut");
+                c.gauge1.transform.SetParent(c.elevator1.transform);
+                s.On<UseTarget>(c, c.gauge1, u => u.id = "Room6Nut");
                 c.gauge1.SetActive(false);
                 c.nut1.SetActive(false);
                 foreach (GameObject n in new[] { c.numbers1, c.numbers2, c.numbers3, c.numbers4 }) n.transform.position = new Vector3(2.19f, 0, 0);
@@ -44,54 +45,33 @@ public class Level6Tests
             s.Closeup<Closeup6_6>(6, 4, c =>
             {
                 c.selectedLight = null;
-                c.SlotHolder2 = Enumerable.Range(1, 4).Reverse().Select(n => Child(c.gameObject, "light" + n, true)).ToList();
+                c.SlotHolder2 = Enumerable.Range(1, 4).Reverse().Select(n => Light(c.gameObject, "light" + n)).ToList();
                 c.BracketHolder = Enumerable.Range(0, 3).Select(h =>
                 {
-                    GameObject holder = Child(c.gameObject, "brackets" + h);
-                    for (int i = 0; i < 4; i++) Player.Fill(Child(holder, "slot" + i).AddComponent<Slot6>());
+                    GameObject holder = Fixture.Child(c.gameObject, "brackets" + h);
+                    for (int i = 0; i < 4; i++) Player.Fill(Fixture.Child(holder, "slot" + i).AddComponent<Slot6>());
                     return holder;
                 }).ToList();
-                for (int t = 1; t <= 3; t++) s.Tap(Areas(c), "tap" + t);
+                for (int t = 1; t <= 3; t++) s.Area(c, "tap" + t);
             });
-            s.Closeup<Closeup6_7>(7, 0, c => Pick(s, c, c.knife, "Room6Knife"));
+            s.Closeup<Closeup6_7>(7, 0, c => s.Pick(c, c.knife, "Room6Knife"));
             s.Closeup<Closeup6_8>(8, 0, c =>
             {
-                On<UseTarget>(s, c, c.batteryWires, null, u => u.id = "Room6Knife");
-                Pick(s, c, c.battery, "Room6Battery").isEnabled = false;
+                s.On<UseTarget>(c, c.batteryWires, u => u.id = "Room6Knife");
+                s.Pick(c, c.battery, "Room6Battery").isEnabled = false;
             });
         });
     }
 
-    static GameObject Areas(Closeup c) { return c.transform.FindChild("TapAreas").gameObject; }
-
     static GameObject Wall(float x, float y) { return new GameObject("wall") { transform = { position = new Vector3(x, y, 0) } }; }
 
-    /// <summary>A child object; a light carries its inactive selection mark as first child.</summary>
-    static GameObject Child(GameObject parent, string name, bool light = false)
+    /// <summary>A light: a child object carrying its inactive selection mark as first child.</summary>
+    static GameObject Light(GameObject parent, string name)
     {
-        var go = new GameObject(name);
-        go.transform.SetParent(parent.transform);
-        if (light) Child(go, "selected").SetActive(false);
+        GameObject go = Fixture.Child(parent, name);
+        Fixture.Child(go, "selected").SetActive(false);
         return go;
     }
-
-    /// <summary>Puts a script on the closeup's own field object (under a new parent if given), placed on screen.</summary>
-    static C On<C>(LevelScene<Level6> s, Closeup c, GameObject go, GameObject parent, Action<C> setup) where C : BaseComponent
-    {
-        if (parent != null) go.transform.SetParent(parent.transform);
-        s.Place(go);
-        C part = go.AddComponent<C>();
-        part.main = c;
-        setup(part);
-        return part;
-    }
-
-    static Interactable Pick(LevelScene<Level6> s, Closeup c, GameObject go, string id)
-    {
-        return On<Interactable>(s, c, go, null, i => { i.interactableType = Interactable.InteractableType.Pickable; i.id = id; });
-    }
-
-    static void Tap(GameObject go, float wait = 1f) { Player.Tap(go); Player.Run(wait); }
 
     static void Taps(string name, int n) { for (int i = 0; i < n; i++) Fixture.Tap(name, 0.3f); }
 
@@ -110,20 +90,18 @@ public class Level6Tests
     {
         Enter();
         Fixture.Tap("closeupBtn7");
-        Tap(Closeup6_7.instance.knife);
+        Fixture.Tap(Closeup6_7.instance.knife);
         Fixture.Back();
         Fixture.Tap("closeupBtn8");
-        Fixture.Select("Room6Knife");
-        Fixture.Tap("batteryWires");
-        Tap(Closeup6_8.instance.battery);
+        Fixture.Use("Room6Knife", "batteryWires");
+        Fixture.Tap(Closeup6_8.instance.battery);
         Fixture.Back();
         Fixture.Tap("closeupBtn1");
-        Fixture.Select("Room6Battery");
-        Fixture.Tap("device");
+        Fixture.Use("Room6Battery", "device");
         Fixture.Tap("device");
         Fixture.Tap("rightArrow");
         Fixture.Tap("upArrow", 7);
-        Tap(Closeup6_1.instance.card);
+        Fixture.Tap(Closeup6_1.instance.card);
         Fixture.Back();
         Fixture.Tap("closeupBtn4");
         Fixture.Select("Room6Card");
@@ -138,10 +116,8 @@ public class Level6Tests
         Fixture.Tap("gauge2");
         Fixture.Back();
         Fixture.Tap("elevator1");
-        Fixture.Select("Room6Gauge");
-        Fixture.Tap("gaugeBtn");
-        Fixture.Select("Room6Nut");
-        Fixture.Tap("gauge1");
+        Fixture.Use("Room6Gauge", "gaugeBtn");
+        Fixture.Use("Room6Nut", "gauge1");
         Taps("b1", 6); Taps("b2", 2); Taps("b3", 5); Taps("b4", 8);
         Player.Run(2);
         Assert.True(Closeup6_4.instance.levelComplete);
@@ -194,10 +170,8 @@ public class Level6Tests
         Fixture.Tap("b1", 0.3f);
         Assert.Equal(2.19f, c.numbers1.transform.position.x, 3);
         foreach (string item in new[] { "Room6Gauge", "Room6Nut" }) Inventory.instance.CollectItem(item, new Vector2(), true);
-        Fixture.Select("Room6Gauge");
-        Fixture.Tap("gaugeBtn");
-        Fixture.Select("Room6Nut");
-        Fixture.Tap("gauge1");
+        Fixture.Use("Room6Gauge", "gaugeBtn");
+        Fixture.Use("Room6Nut", "gauge1");
         Assert.True(c.nut1.activeSelf);
         Taps("b1", 10);
         Assert.Equal(2.19f, c.numbers1.transform.position.x, 3);

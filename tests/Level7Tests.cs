@@ -1,7 +1,6 @@
 // Level 7: the throne room. A fixture scene with what the path needs (the remote and cog machine, the
 // glass and scepter, the side door's dials and lamps, the pipe, the crystal, the arrow puzzle), the
 // path to the throne, and the rules of the remote's sliders, the cog slots and the arrows.
-using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -18,8 +17,8 @@ public class Level7Tests
             foreach (string item in new[] { "Remote", "Cog1", "Cog2", "Cog3", "Mask" }) s.Pickable(s.main.transform, "pick" + item, "Room7" + item);
             s.Closeup<Closeup7_1>(1, 0, c =>
             {
-                Pick(s, c, c.scipter, "Room7Scipter").isEnabled = false;
-                throne = s.Tap(Areas(c), "throne");
+                s.Pick(c, c.scipter, "Room7Scipter").isEnabled = false;
+                throne = s.Area(c, "throne");
                 throne.SetActive(false);
             });
             s.Closeup<Closeup7_2>(2, 0, c =>
@@ -28,21 +27,21 @@ public class Level7Tests
                 c.lights2 = Lights(c, 16);
                 c.slider1.transform.position = new Vector3(-1.713f, -3, 0);
                 c.slider2.transform.position = new Vector3(-1.713f, -5, 0);
-                c.remoteLights = new[] { Child(c, "light1"), Child(c, "light2") };
-                c.cogs = Enumerable.Range(0, 4).Select(i => Child(c, "slotCog" + i)).ToArray();
+                c.remoteLights = new[] { Fixture.Child(c.gameObject, "light1"), Fixture.Child(c.gameObject, "light2") };
+                c.cogs = Enumerable.Range(0, 4).Select(i => Fixture.Child(c.gameObject, "slotCog" + i)).ToArray();
                 c.cogSprites = Enumerable.Range(1, 4).Select(i => Resources.Load<Sprite>("Level7/cog" + i)).ToArray();
                 for (int i = 0; i < 4; i++) { c.cogs[i].AddComponent<SpriteRenderer>(); c.cogs[i].SetActive(i == 2); s.Tap(c, "slot" + i); }
             });
             s.Closeup<Closeup7_3>(3, 0, c => s.Tap(c, "door"));
             s.Closeup<Closeup7_4>(4, 3, c =>
             {
-                On<Rotator>(s, c, c.circle1, r => r.targetAngle = r.currentAngle = 0);
-                On<Rotator>(s, c, c.circle2, r => r.targetAngle = r.currentAngle = 270);
+                s.On<Rotator>(c, c.circle1, r => r.targetAngle = r.currentAngle = 0);
+                s.On<Rotator>(c, c.circle2, r => r.targetAngle = r.currentAngle = 270);
                 c.lampholdersList = Enumerable.Range(1, 4).Select(h =>
                 {
-                    GameObject holder = Child(c, "holder" + h);
-                    for (int i = 0; i < 5; i++) Child(holder.transform, "lamp").SetActive(i == 0);
-                    s.Tap(Areas(c), "lamp" + h);
+                    GameObject holder = Fixture.Child(c.gameObject, "holder" + h);
+                    for (int i = 0; i < 5; i++) Fixture.Child(holder, "lamp").SetActive(i == 0);
+                    s.Area(c, "lamp" + h);
                     return holder;
                 }).ToList();
             });
@@ -50,9 +49,9 @@ public class Level7Tests
             s.Closeup<Closeup7_6>(6, 5, c =>
             {
                 c.crystal.name = "crystalPipe";
-                Pick(s, c, c.crystal, "Room7Crystal").isEnabled = false;
+                s.Pick(c, c.crystal, "Room7Crystal").isEnabled = false;
                 c.mask.SetActive(false);
-                s.Tap(Areas(c), "pipe");
+                s.Area(c, "pipe");
             });
             s.Closeup<Closeup7_7>(7, 1, c =>
             {
@@ -63,36 +62,10 @@ public class Level7Tests
         });
     }
 
-    static GameObject Areas(Closeup c) { return c.transform.FindChild("TapAreas").gameObject; }
-
-    static GameObject Child(Component parent, string name)
-    {
-        var go = new GameObject(name);
-        go.transform.SetParent(parent.transform);
-        return go;
-    }
-
     static PuzzleLight[] Lights(Closeup c, int n)
     {
-        return Enumerable.Range(0, n).Select(i => { var l = Child(c, "light").AddComponent<PuzzleLight>(); Player.Fill(l); return l; }).ToArray();
+        return Enumerable.Range(0, n).Select(i => { var l = Fixture.Child(c.gameObject, "light").AddComponent<PuzzleLight>(); Player.Fill(l); return l; }).ToArray();
     }
-
-    /// <summary>Puts a script on the closeup's own field object, placed on screen.</summary>
-    static C On<C>(LevelScene<Level7> s, Closeup c, GameObject go, Action<C> setup) where C : BaseComponent
-    {
-        s.Place(go);
-        C part = go.AddComponent<C>();
-        part.main = c;
-        setup(part);
-        return part;
-    }
-
-    static Interactable Pick(LevelScene<Level7> s, Closeup c, GameObject go, string id)
-    {
-        return On<Interactable>(s, c, go, i => { i.interactableType = Interactable.InteractableType.Pickable; i.id = id; });
-    }
-
-    static void Tap(GameObject go, float wait = 1f) { Player.Tap(go); Player.Run(wait); }
 
     static void Taps(string name, int n) { for (int i = 0; i < n; i++) Fixture.Tap(name, 0.2f); }
 
@@ -101,18 +74,6 @@ public class Level7Tests
     {
         GameObject slider = Fixture.Find(name);
         Fixture.Drag(slider, new Vector3(-1.713f + lights / 16f * 3.913f - slider.transform.position.x, 0, 0));
-    }
-
-    /// <summary>Presses on a dial's centre, moves the pointer off it at the given angle, holds, and lets go.</summary>
-    static void Turn(string name, float degrees)
-    {
-        Vector3 p = Player.ScreenPoint(Fixture.Find(name));
-        Player.Press(p);
-        double a = degrees * Math.PI / 180;
-        Player.Move(new Vector3(p.x + 50 * (float)Math.Cos(a), p.y + 50 * (float)Math.Sin(a), 0));
-        Player.Run(1);
-        Player.Release();
-        Player.Run(1);
     }
 
     static void SolveRemote()
@@ -124,11 +85,7 @@ public class Level7Tests
         foreach (int n in new[] { 3, 6, 9, 13, 16, 16 }) Slide(Closeup7_2.instance.currentSlider == 1 ? "slider1" : "slider2", n);
     }
 
-    static void Place(string cog, int slot)
-    {
-        Fixture.Select(cog);
-        Fixture.Tap("slot" + slot);
-    }
+    static void Place(string cog, int slot) { Fixture.Use(cog, "slot" + slot); }
 
     [Fact]
     public void PlaysToTheThrone()
@@ -139,13 +96,13 @@ public class Level7Tests
         Fixture.Tap("slot2");
         Place("Room7Cog3", 0); Place("Room7Cog4", 1); Place("Room7Cog2", 2); Place("Room7Cog1", 3);
         Player.Run(6);
-        Tap(Closeup7_1.instance.scipter);
+        Fixture.Tap(Closeup7_1.instance.scipter);
         Fixture.Back();
         Fixture.Tap("pickMask");
         Fixture.Tap("closeupBtn3");
         Fixture.Tap("door");
-        Turn("circle1", 80);
-        Turn("circle2", 80);
+        Fixture.Turn(Fixture.Find("circle1"), 80, 1);
+        Fixture.Turn(Fixture.Find("circle2"), 80, 1);
         Player.Run(1);
         Taps("lamp1", 4); Taps("lamp2", 3); Taps("lamp3", 2); Taps("lamp4", 1);
         Player.Run(3);
@@ -154,15 +111,15 @@ public class Level7Tests
         Fixture.Select("Room7Mask");
         Fixture.Select("Room7Scipter");
         Fixture.Tap("pipe");
-        Tap(Closeup7_6.instance.crystal);
+        Fixture.Tap(Closeup7_6.instance.crystal);
         Fixture.Back(); Fixture.Back(); Fixture.Back();
         Fixture.Tap("closeupBtn1");
         Fixture.Select("Room7Crystal");
-        Tap(throne, 7);
-        Tap(throne);
+        Fixture.Tap(throne, 7);
+        Fixture.Tap(throne);
         foreach (int b in new[] { 3, 5, 6, 4, 2, 1, 3, 5, 7, 6, 4, 2, 3, 5, 4 }) Fixture.Tap("b" + b, 0.2f);
         Player.Run(5);
-        Tap(throne);
+        Fixture.Tap(throne);
         Assert.Equal(7, Fixture.SavedRecord());
         Assert.Empty(Player.errors);
     }

@@ -12,14 +12,6 @@ public class MenuTests
     static MainMenu Menu { get { return Select.mainMenu.GetComponent<MainMenu>(); } }
     static Main.Location Location { get { return Main.instance.location; } }
 
-    static void BootAt(int progress)
-    {
-        Fixture.Boot();
-        Model.lastCompleteLevel = progress;
-        SaveLoad.Save();
-        Fixture.Boot(keepData: true);
-    }
-
     static void Escape()
     {
         Player.Key(KeyCode.Escape);
@@ -90,7 +82,7 @@ public class MenuTests
     [Fact]
     public void LevelsOpenWithProgressAndTheirPack()
     {
-        BootAt(4);
+        Fixture.BootAt(4);
         ToLevels();
         Assert.Equal("PPPPP---UUUUUUU", Round(5));
         Assert.Equal("ooooo" + new string('L', 10), string.Concat(Select.lockedImages.Select(g => g.activeSelf ? 'L' : 'o')));
@@ -116,7 +108,7 @@ public class MenuTests
     [Fact]
     public void PlayOnAnOpenLevelLoadsItsScene()
     {
-        BootAt(1);
+        Fixture.BootAt(1);
         bool built = false;
         Player.Scene("Level2", () => built = true);
         ToLevels();
@@ -245,7 +237,7 @@ public class MenuTests
     [Fact]
     public void FinishingLevel3ShowsTheRatePopup()
     {
-        BootAt(2);
+        Fixture.BootAt(2);
         Player.Scene("Level3", () => new LevelScene<Level>().CloseupButton(1));
         ToLevels();
         Fixture.Click(Select.playButton, 3);
