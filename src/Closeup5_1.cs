@@ -12,6 +12,14 @@ public class Closeup5_1 : Closeup {
 		instance = this;
 	}
 
+	public override void Tapped(string tapId) {
+		switch (tapId) {
+		case "clockUp":
+			level.CloseupAction ("activateClock");
+			break;
+		}
+	}
+
 	public void StartClockSequence() {
 		clockDown.SetActive (false);
 		clockUp.SetActive (true);

@@ -11,6 +11,20 @@ public class Closeup5_3 : Closeup {
 		instance = this;
 	}
 
+	public override void Tapped(string tapId) {
+		switch (tapId) {
+		case "controls":
+			level.CloseupAction ("clockOpened");
+			break;
+		}
+	}
+
+	public override void ComponentAction(BaseComponent component, float value, string action = "") {
+		if (component.gameObject.name == "glass") {
+			level.CloseupAction ("glassRemoved");
+		}
+	}
+
 	public void ActivateClock() {
 		clockOn.SetActive (true);
 		controls.SetActive (true);

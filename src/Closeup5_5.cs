@@ -17,5 +17,8 @@ public class Closeup5_5 : Closeup {
 		} else {
 			lock2Open.SetActive (true);
 		}
+		if (lock1Open.activeSelf && lock2Open.activeSelf) {
+			level.CloseupAction ("suitcaseOpened");
+		}
 	}
 }

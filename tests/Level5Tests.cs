@@ -1,6 +1,8 @@
-// Level 5 (the clock room): a fixture scene with the closeups the way out needs, the path through the
-// circle lock to the exit door, and the rules of the lock view, the clock and the circle lock, with
-// Level5's other actions sent as the scene's bindings would send them.
+// Level 5 (the clock room): a fixture scene with the closeups of the level, the path from the locks
+// through the clock to the circle lock and the exit door, and the rules of the circle lock.
+// Scene data chosen here: the lock taps "lock1"/"lock2" in closeup 4, the ladder spot "wall" and the
+// "clock" tap in closeup 10, the glass cutter in the main view's suitcase, the diamond behind its clock
+// doors, and the clock crop (the glass circle cut out) as the Level5Circle the circle lock takes.
 using UnityEngine;
 using Xunit;
 
@@ -9,7 +11,7 @@ public class Level5Tests
     Closeup5_1 clock;
     Closeup5_3 clockFace;
     Closeup5_5 locks;
-    Closeup5_7 shelf;
+    Closeup5_7 doorView;
     Closeup5_8 exit;
     Closeup5_9 circleLock;
     Slider hider, circleLeft, circleRight;
@@ -18,14 +20,23 @@ public class Level5Tests
     {
         return Fixture.Enter<Level5>(5, s =>
         {
-            foreach (GameObject go in new[] { s.level.clockUp, s.level.clockGlow, s.level.clockCrop, s.level.ladderPlaced }) go.SetActive(false);
-            clock = s.Closeup<Closeup5_1>(1, 0, c => { c.clockUp.SetActive(false); c.clockGlow.SetActive(false); });
+            foreach (GameObject go in new[] { s.level.clockUp, s.level.clockGlow, s.level.ladderPlaced }) go.SetActive(false);
+            s.Pick(null, s.level.ladder, "Level5Ladder");
+            Behind(s, s.level.sutcaseCap, "glassCutter", "Level5GlassCutter");
+            Behind(s, s.level.clockDoors, "diamond", "Level5Diamond");
+            s.Pick(null, s.level.clockCrop, "Level5Circle").gameObject.SetActive(false);
+            clock = s.Closeup<Closeup5_1>(1, 0, c => { s.Tap(c, "clockUp").SetActive(false); c.clockGlow.SetActive(false); });
             s.Closeup<Closeup>(2);
-            clockFace = s.Closeup<Closeup5_3>(3, 1, c => { c.clockOn.SetActive(false); c.controls.SetActive(false); });
-            s.Closeup<Closeup>(4);
+            clockFace = s.Closeup<Closeup5_3>(3, 0, c =>
+            {
+                c.clockOn.SetActive(false);
+                s.Tap(c, "controls").SetActive(false);
+                s.Part<UseTarget>(c, "glass", u => u.id = "Level5GlassCutterDiamond");
+            });
+            s.Closeup<Closeup5_4>(4, 0, c => { s.Area(c, "lock1"); s.Area(c, "lock2"); });
             locks = s.Closeup<Closeup5_5>(5, 0, c => { c.lock1Open.SetActive(false); c.lock2Open.SetActive(false); });
             s.Closeup<Closeup>(6);
-            shelf = s.Closeup<Closeup5_7>(7, 0, c => s.Pickable(c, "circleItem", "Level5Circle"));
+            doorView = s.Closeup<Closeup5_7>(7);
             exit = s.Closeup<Closeup5_8>(8, 0, c => s.Tap(c, "door"));
             circleLock = s.Closeup<Closeup5_9>(9, 8, c =>
             {
@@ -38,9 +49,17 @@ public class Level5Tests
                 c.circleLeft = circleLeft.gameObject;
                 c.circleRight = circleRight.gameObject;
             });
-            s.Closeup<Closeup>(10);
-            foreach (int id in new[] { 7, 8 }) s.CloseupButton(id);
+            s.Closeup<Closeup5_10>(10, 0, c => { s.Area(c, "clock"); s.Part<UseTarget>(c, "wall", u => u.id = "Level5Ladder"); });
+            foreach (int id in new[] { 3, 4, 8, 10 }) s.CloseupButton(id);
         });
+    }
+
+    // An item to pick up in the main view, lying behind a cover that takes the taps while it is shown.
+    static void Behind(LevelScene<Level5> s, GameObject cover, string name, string itemId)
+    {
+        s.Tap(cover.transform.parent.gameObject, cover.name);
+        Vector3 p = cover.transform.position;
+        s.Pickable(s.main.transform, name, itemId).transform.position = new Vector3(p.x, p.y, 1);
     }
 
     // A horizontal slider on its own row at y that snaps at x (where the lock pops a circle) or x + travel.
@@ -68,19 +87,62 @@ public class Level5Tests
     }
 
     [Fact]
-    public void PlaysThroughTheCircleLockToTheExit()
+    public void PlaysFromTheLocksThroughTheClockToTheExit()
     {
         Level5 level = Enter();
-        Fixture.Tap("closeupBtn7");
-        Fixture.Tap("circleItem");
+        Fixture.Tap("glassCutter");
+        Assert.Null(Fixture.Item("Level5GlassCutter"));
+        Fixture.Tap("closeupBtn4");
+        Fixture.Tap("lock1");
+        Assert.Equal(4, level.currentCloseupId);
+        Assert.True(locks.lock1Open.activeSelf);
+        Assert.False(locks.lock2Open.activeSelf);
+        Assert.True(level.sutcaseCap.activeSelf);
         Fixture.Back();
+        Fixture.Tap("closeupBtn4");
+        Fixture.Tap("lock2");
+        Assert.False(level.sutcaseCap.activeSelf);
+        Fixture.Back();
+        Fixture.Tap("glassCutter");
+        Fixture.Tap(level.ladder);
+
+        Fixture.Tap("closeupBtn10");
+        Fixture.Use("Level5Ladder", "wall");
+        Assert.True(level.ladderPlaced.activeSelf);
+        Fixture.Tap("clock");
+        Assert.Equal(0, level.currentCloseupId);
+        Assert.True(clock.clockUp.activeSelf);
+        Assert.False(level.clockDown.activeSelf);
+        Fixture.Tap(clock.clockUp);
+        Assert.True(clock.clockGlow.activeSelf);
+        Assert.True(level.clockGlow.activeSelf);
+        Fixture.Back();
+        Fixture.Tap("closeupBtn10");
+        Assert.Equal(-1, level.currentCloseupId);
+
+        Fixture.Tap("diamond");
+        Assert.Null(Fixture.Item("Level5Diamond"));
+        Fixture.Tap("closeupBtn3");
+        Assert.True(clockFace.clockOn.activeSelf);
+        Fixture.Tap(clockFace.controls);
+        Assert.False(level.clockDoors.activeSelf);
+        Fixture.Back();
+        Fixture.Tap("diamond");
+        Fixture.Select("Level5Diamond");
+        Fixture.Select("Level5GlassCutter");
+        Fixture.Tap("closeupBtn3");
+        Fixture.Use("Level5GlassCutterDiamond", "glass");
+        Fixture.Back();
+        Fixture.Tap(level.clockCrop);
+        Assert.Null(Fixture.Item("Level5GlassCutterDiamond"));
+        Assert.NotNull(Fixture.Item("Level5Circle"));
 
         Fixture.Tap("closeupBtn8");
         Fixture.Tap("door");
         Assert.Equal(8, level.currentCloseupId);
         Fixture.Use("Level5Circle", "door");
         Assert.True(circleLock.elipseHider.activeSelf);
-        Assert.False(shelf.circlePiece.activeSelf);
+        Assert.False(doorView.circlePiece.activeSelf);
         Assert.False(exit.circlePiece.activeSelf);
         Assert.False(level.circlePiece.activeSelf);
 
@@ -117,52 +179,6 @@ public class Level5Tests
         Assert.False(Door(circleLock).activeSelf);
         Pull(circleLeft, -2);
         Assert.True(Door(circleLock).activeSelf);
-        Assert.Empty(Player.errors);
-    }
-
-    [Fact]
-    public void LocksShowOpenedInTheLockView()
-    {
-        Level5 level = Enter();
-        level.CloseupAction("lock1");
-        Player.Run(0.5f);
-        Assert.Equal(4, level.currentCloseupId);
-        Assert.True(locks.lock1Open.activeSelf);
-        Assert.False(locks.lock2Open.activeSelf);
-        Fixture.Back();
-        level.CloseupAction("lock2");
-        Player.Run(0.5f);
-        Assert.True(locks.lock1Open.activeSelf);
-        Assert.True(locks.lock2Open.activeSelf);
-        Assert.Empty(Player.errors);
-    }
-
-    [Fact]
-    public void ClockLiftsThenLightsUpInEveryView()
-    {
-        Level5 level = Enter();
-        level.CloseupAction("liftClock");
-        Player.Run(0.5f);
-        Assert.Equal(0, level.currentCloseupId);
-        Assert.False(clock.clockDown.activeSelf);
-        Assert.True(clock.clockUp.activeSelf);
-        Assert.True(level.clockUp.activeSelf);
-        Assert.False(level.clockDown.activeSelf);
-        Fixture.Back();
-        level.OpenCloseup(10);
-        Assert.Equal(-1, level.currentCloseupId);
-
-        level.CloseupAction("activateClock");
-        Player.Run(1);
-        Assert.Equal(0, level.currentCloseupId);
-        Assert.True(clock.clockGlow.activeSelf);
-        Assert.True(level.clockGlow.activeSelf);
-        Assert.True(clockFace.clockOn.activeSelf);
-        Assert.True(clockFace.controls.activeSelf);
-        level.CloseupAction("clockOpened");
-        level.CloseupAction("glassRemoved");
-        Assert.False(level.clockDoors.activeSelf);
-        Assert.True(level.clockCrop.activeSelf);
         Assert.Empty(Player.errors);
     }
 }
