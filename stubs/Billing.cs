@@ -26,5 +26,11 @@ namespace Store
         {
             answer(paidForTests ? paid.ToArray() : new string[0]);
         }
+
+        internal static void Reset()
+        {
+            paidForTests = false;
+            paid.Clear();
+        }
     }
 }

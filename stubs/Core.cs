@@ -137,8 +137,6 @@ namespace UnityEngine
         internal bool keepOnLoad;
         string tagValue = "Untagged";
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name) : this(name, true) { }
 
         internal GameObject(string name, bool withTransform)
@@ -233,13 +231,6 @@ namespace UnityEngine
                 if (found != null) return found;
             }
             return default(T);
-        }
-
-        public static GameObject Find(string name)
-        {
-            foreach (GameObject go in Player.objects)
-                if (!go.destroyed && go.objectName == name && go.activeInHierarchy) return go;
-            return null;
         }
     }
 
@@ -393,11 +384,6 @@ namespace UnityEngine
                 t = next;
             }
             return t;
-        }
-
-        public Transform Find(string n)
-        {
-            return FindChild(n);
         }
 
         internal Transform Root()

@@ -255,16 +255,13 @@ namespace UnityEngine
         public bool mute { get; set; }
         public float pitch { get; set; } = 1f;
         public float volume { get; set; } = 1f;
-        public bool isPlaying { get; private set; }
 
         public void Play()
         {
-            isPlaying = true;
         }
 
         public void Stop()
         {
-            isPlaying = false;
         }
     }
 
@@ -317,13 +314,10 @@ namespace UnityEngine
 
     public class Material : Object
     {
-        internal Dictionary<string, Vector4> vectors = new Dictionary<string, Vector4>();
-
         public Texture mainTexture { get; set; }
 
         public void SetVector(string name, Vector4 value)
         {
-            vectors[name] = value;
         }
     }
 
@@ -370,11 +364,9 @@ namespace UnityEngine
     public sealed class ParticleSystem : Component
     {
         public bool enableEmission { get; set; } = true;
-        public bool isPlaying { get; private set; }
 
         public void Play()
         {
-            isPlaying = true;
         }
     }
 

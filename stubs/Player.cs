@@ -62,10 +62,10 @@ namespace UnityEngine
             if (mouseDown)
             {
                 mouseTarget = ColliderUnderPointer();
-                if (mouseTarget != null) SendToObject(mouseTarget, "OnMouseDown");
+                if (mouseTarget != null) SendToObject(mouseTarget, "OnMouseDown", true);
             }
-            else if (mouseHeld && mouseTarget != null) SendToObject(mouseTarget, "OnMouseDrag");
-            if (mouseUp && mouseTarget != null) { SendToObject(mouseTarget, "OnMouseUp"); mouseTarget = null; }
+            else if (mouseHeld && mouseTarget != null) SendToObject(mouseTarget, "OnMouseDrag", true);
+            if (mouseUp && mouseTarget != null) { SendToObject(mouseTarget, "OnMouseUp", true); mouseTarget = null; }
 
             Run("Update");
 
@@ -202,6 +202,7 @@ namespace UnityEngine
             Camera.current = null;
             UnityEngine.EventSystems.EventSystem.current = null;
             UnityEngine.Advertisements.Advertisement.Reset();
+            Store.Billing.Reset();
             adsShown.Clear();
             analyticsEvents.Clear();
         }
@@ -246,10 +247,11 @@ namespace UnityEngine
             catch (Exception e) { Error(e); }
         }
 
-        static void SendToObject(GameObject go, string message)
+        // Mouse messages reach disabled scripts too, as in Unity.
+        static void SendToObject(GameObject go, string message, bool disabledToo = false)
         {
             foreach (Component c in go.components.ToArray())
-                if (c is MonoBehaviour b && b.isEnabled && !b.destroyed) Send(b, message);
+                if (c is MonoBehaviour b && (b.isEnabled || disabledToo) && !b.destroyed) Send(b, message);
         }
 
         internal static void StopCoroutines(GameObject go)

@@ -12,9 +12,8 @@ public class UniWebView : MonoBehaviour
 {
     public bool toolBarShow;
     public string url;
-    /// <summary>The address last loaded, and whether it is shown (host side).</summary>
+    /// <summary>The address last loaded (host side).</summary>
     public string loadedUrl;
-    public bool shown;
 
     public void Load()
     {
@@ -24,7 +23,6 @@ public class UniWebView : MonoBehaviour
 
     public void Show(bool fade = false, UniWebViewTransitionEdge direction = UniWebViewTransitionEdge.None, float duration = 0.4f, Action finishAction = null)
     {
-        shown = true;
         Console.WriteLine("Web view shows " + loadedUrl);
         finishAction?.Invoke();
     }

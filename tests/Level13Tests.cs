@@ -61,6 +61,7 @@ public class Level13Tests
                 c.rotator2 = Ring(s, c, "rotator2", "red", "red", "teal", "red");
                 c.rotator3 = Ring(s, c, "rotator3", "yellow", "yellow", "red", "yellow");
                 c.middleRotator.AddComponent<BoxCollider>();
+                c.middleRotator.AddComponent<MiddleRotator>();
             });
             foreach (var item in new[] { "Room13Barrel", "Room13Hose", "Room13Fitil", "Room13Match" })
                 s.Pickable(s.main.transform, item, item);
@@ -156,7 +157,7 @@ public class Level13Tests
         Assert.Equal(new[] { "yellow", "teal", "teal", "teal" }, Colours(ring1));
         Assert.Equal(180f, ring1.transform.localEulerAngles.z, 1);
 
-        rings.ResetSideRotators();
+        Fixture.Tap(rings.middleRotator);
         Assert.Equal(new[] { "teal", "teal", "yellow", "teal" }, Colours(ring1));
         Assert.Equal(0f, ring1.transform.localEulerAngles.z, 1);
         Fixture.Tap(ring1);

@@ -1,5 +1,6 @@
-// Level 8 (the observatory): a fixture scene with the main view's stars, the exit door (closeup 3)
-// and the symbol lock (closeup 11), the path out through the lock, and the rules of its strips.
+// Level 8 (the observatory): a fixture scene with the main view's stars, the exit door (closeup 3),
+// the telescope (closeup 4) and its lift wheel (closeup 6) and the symbol lock (closeup 11), the path
+// out through the lock, the rules of its strips, and the lift after a wheel turned too early.
 using UnityEngine;
 using Xunit;
 
@@ -8,6 +9,7 @@ public class Level8Tests
     Closeup8_3 exit;
     Closeup8_11 symbols;
     GameObject[] strips;
+    Rotator liftWheel;
 
     // Taps on each strip that bring it to its place in the lock's combination.
     static readonly int[] ComboTaps = { 6, 1, 8, 7, 3, 4 };
@@ -19,7 +21,15 @@ public class Level8Tests
             s.level.starPositions = new[] { new Vector2(-2, 2), new Vector2(2, 2) };
             s.level.fallingStar = s.Part<FallingStar>(s.main.transform, "fallingStar");
             for (int k = 1; k <= 10; k++)
-                if (k != 3) s.Closeup<Closeup>(k);
+                if (k != 3 && k != 4 && k != 6) s.Closeup<Closeup>(k);
+            s.Closeup<Closeup8_4>(4, 0, c => s.Area(c, "frontView"));
+            s.Closeup<Closeup8_6>(6, 0, c =>
+            {
+                c.starPositions = s.level.starPositions;
+                c.fallingStar = s.level.fallingStar;
+                liftWheel = s.On<Rotator>(c, c.wheelBig, r => r.maxValue = 3000);
+            });
+            s.Pickable(s.main.transform, "lens", "Room8lens");
             exit = s.Closeup<Closeup8_3>(3, 0, c => s.Tap(c, "door"));
             symbols = s.Closeup<Closeup8_11>(11, 3, c =>
             {
@@ -67,6 +77,23 @@ public class Level8Tests
         Assert.Equal(new Vector3(-4.7f, -0.25f, 0), exit.exitDoor.transform.position);
         Fixture.Tap("door");
         Assert.Equal(8, Fixture.SavedRecord());
+        Assert.Empty(Player.errors);
+    }
+
+    // Mend: the wheel turned before the lens is in plays "Deny" and still turns once the lens is placed.
+    [Fact]
+    public void TheLiftWheelTurnsAfterADenyOnceTheLensIsPlaced()
+    {
+        Level8 level = Enter();
+        Fixture.Tap("lens");
+        level.OpenCloseup(6);
+        Fixture.Turn(liftWheel.gameObject, -200);
+        Assert.True(level.telescopeDown.activeSelf);
+        level.CloseupAction("telescopePuzzleComplete");
+        Fixture.Use("Room8lens", "frontView");
+        level.OpenCloseup(6);
+        Fixture.Turn(liftWheel.gameObject, -200);
+        Assert.False(level.telescopeDown.activeSelf);
         Assert.Empty(Player.errors);
     }
 

@@ -24,7 +24,11 @@ public class Level9Tests
                 c.goalType = 1;
                 c.goalTile = new Vector2(3, 0);
             });
-            exit = s.Closeup<Closeup9_10>(10, 0, c => s.Tap(c, "exitBtn"));
+            exit = s.Closeup<Closeup9_10>(10, 0, c =>
+            {
+                s.Tap(c, "exitBtn");
+                c.metalBridge.SetActive(false);
+            });
             s.CloseupButton(9);
         });
     }

@@ -235,6 +235,21 @@ public class MenuTests
     }
 
     [Fact]
+    public void APaidPurchaseOwnsThePackAndKeepsItAfterARestart()
+    {
+        Fixture.Boot();
+        Store.Billing.paidForTests = true;
+        Fixture.Click(Menu.shopButton, 1);
+        Shop shop = Windows.shopWindow;
+        Fixture.Click(shop.items[0].buyButton);
+        Assert.True(Model.haveLevelPack1 && shop.items[0].tick.activeSelf);
+        Assert.False(shop.popup.activeSelf);
+        Fixture.Boot(keepData: true);
+        Assert.True(Model.haveLevelPack1);
+        Assert.Empty(Player.errors);
+    }
+
+    [Fact]
     public void FinishingLevel3ShowsTheRatePopup()
     {
         Fixture.BootAt(2);
