@@ -31,7 +31,22 @@ public static class BootScene
         main.levelSelect = BuildLevelSelect(main);
         main.menu = BuildWindows(main);
         New<EventSystem>("EventSystem", main);
+        // Level scenes are not written: each level loads a bare stand-in, a plain Level with its main view.
+        for (int i = 1; i <= 15; i++) Player.Scene("Level" + i, () => BareLevel<Level>());
         return main;
+    }
+
+    /// <summary>A level object with its main view and no closeups; its unset engine fields get blank objects.</summary>
+    public static T BareLevel<T>() where T : Level
+    {
+        var go = new GameObject("Level");
+        go.SetActive(false);
+        T level = go.AddComponent<T>();
+        level.mainLevel = New<Transform>("mainLevel", level).gameObject;
+        level.closeups = new GameObject[0];
+        Player.Fill(level);
+        go.SetActive(true);
+        return level;
     }
 
     static Game BuildGame(Main main, GameObject prefabs)
@@ -149,6 +164,7 @@ public static class BootScene
         {
             shop.items[i] = New<ShopItem>(itemNames[i], shop);
             shop.items[i].id = i;
+            shop.items[i].headerTextId = itemNames[i] + "Header";
             Player.Fill(shop.items[i]);
         }
         Under(shop.popup, shop.popupText, shop.popupButton);

@@ -225,14 +225,8 @@ public class LevelScene<T> where T : Level
 
     public LevelScene()
     {
-        var go = new GameObject("Level");
-        go.SetActive(false);
-        level = go.AddComponent<T>();
-        main = Child(go, "mainLevel");
-        level.mainLevel = main;
-        level.closeups = new GameObject[0];
-        Player.Fill(level);
-        go.SetActive(true);
+        level = BootScene.BareLevel<T>();
+        main = level.mainLevel;
     }
 
     static GameObject Child(GameObject parent, string name)

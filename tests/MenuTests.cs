@@ -106,17 +106,16 @@ public class MenuTests
     }
 
     [Fact]
-    public void PlayOnAnOpenLevelLoadsItsScene()
+    public void PlayOnAnOpenLevelLoadsItsBareSceneWhoseStoryEnds()
     {
         Fixture.BootAt(1);
-        bool built = false;
-        Player.Scene("Level2", () => built = true);
         ToLevels();
         Fixture.Click(Select.playButton, 3);
-        Assert.True(built);
         Assert.Equal("Level2", Main.instance.lastLoadedScene);
         Assert.Equal(Main.Location.GAME, Location);
         Assert.True(Game.instance.gameObject.activeSelf && !Select.gameObject.activeSelf);
+        Fixture.EndStory();
+        Assert.True(Level.instance.mainLevel.activeSelf && Tutorial.instance.helpButton.enabled);
         Assert.Empty(Player.errors);
     }
 
@@ -216,11 +215,12 @@ public class MenuTests
     }
 
     [Fact]
-    public void APurchaseIsAnsweredUnpaid()
+    public void ShopItemsHaveTitlesAndAPurchaseIsAnsweredUnpaid()
     {
         Fixture.Boot();
         Fixture.Click(Menu.shopButton, 1);
         Shop shop = Windows.shopWindow;
+        Assert.DoesNotContain(shop.items, i => i.headerText.text.StartsWith("Missing_"));
         Fixture.Click(shop.items[0].buyButton);
         Assert.True(shop.popup.activeSelf && shop.popupButton.enabled);
         Assert.Equal("Something went wrong. Please try again later.", shop.popupText.text);
