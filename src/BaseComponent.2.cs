@@ -264,7 +264,7 @@ public class Slider : BaseComponent {
     float val = 0;
     float inc = 10000;
     if (direction == SliderType.Horizontal) {
-      float cur = transform.position.x;
+      float cur = position.x;
       snapPos = xMin;
       snapInt = 0;
       for (int i = 0; i < snapPositions.Length; i++) {
@@ -280,14 +280,14 @@ public class Slider : BaseComponent {
       // val is sent with "snap", while the value field is rebuilt by UpdateValue from the new
       // target.
       val = ((snapPos - xMin) / (xMax - xMin));
-      if (transform.position.x == xMin)
+      if (position.x == xMin)
         val = 0;
       val = Mathf.Clamp(val, 0, 1);
       
       float newY = startPosition.y + (((snapPos - xMin) / (xMax - xMin))) * adjust.y;
       position = new Vector3(snapPos, newY, transform.position.z);
     } else if (direction == SliderType.Vertical) {
-      float cur = transform.position.y;
+      float cur = position.y;
       snapPos = yMin;
       snapInt = 0;
       for (int i = 0; i < snapPositions.Length; i++) {
@@ -300,7 +300,7 @@ public class Slider : BaseComponent {
       }
       snapPos = Mathf.Clamp(snapPos, yMin, yMax);
       val = ((snapPos - yMin) / (yMax - yMin));
-      if (transform.position.y == yMin)
+      if (position.y == yMin)
         val = 0;
       val = Mathf.Clamp(val, 0, 1);
 

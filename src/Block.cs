@@ -60,12 +60,12 @@ public class Block : MonoBehaviour {
 
 	
 	void OnMouseDown() {
+		direction = -1;
 		if (!((Closeup4_9)main).PickUpBlock(this))
 			return;
 
 		offset = gameObject.transform.position - Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, 10));
 		dragging = true;
-		direction = -1;
 
 	}
 

@@ -145,7 +145,7 @@ public class Closeup10_12 : Closeup
 		{
 			GameObject wheel = wheels[i];
 			Vector3 rot  = wheel.transform.rotation.eulerAngles;
-			currentRotations[i]  = rot.z;
+			currentRotations[i]  = Mathf.Round(rot.z) % 360;
 			
 			if(currentRotations[i] != correctRotations[i]) 
 			{

@@ -77,9 +77,10 @@ public class Closeup10_6 : Closeup
 		bool flag = o.GetComponent<Renderer> ().enabled;
 		flag = !flag;
 
-		if (flag)
-			buttonCounter--;
-		else
+		if (flag) {
+			int at = System.Array.IndexOf (currentCombo, index, 0, buttonCounter);
+			System.Array.Copy (currentCombo, at + 1, currentCombo, at, --buttonCounter - at);
+		} else
 			currentCombo [buttonCounter++] = index;
 
 		o.GetComponent<Renderer> ().enabled = flag;

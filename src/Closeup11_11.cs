@@ -225,7 +225,7 @@ public class Closeup11_11 : Closeup
 
 	public void CleanInactive ()
 	{
-		int count = allSources.Count - 1;
+		int count = allSources.Count;
 		for (int i = 0; i < count; i++) {
 			GameObject o = allSources [i];
 			List<GameObject> sources = o.GetComponent<HydrantLock> ().sources;

@@ -34,7 +34,7 @@ public class Closeup13_5 : Closeup
     float[] redX = new float[] { 0.91f, 0.878f, 0.869f, 0.85f, 0.834f, 0.817f };
 
     float[] rangeStarts = new float[] { -0.196f, -0.129f, -0.101f, (-0.073f), -0.042f, -0.008f };
-    float[] rangeEnds = new float[] { 0.604f, 0.536f, 0.509f, 1.2f, 0.443f, 0.418f };
+    float[] rangeEnds = new float[] { 0.604f, 0.536f, 0.509f, 0.476f, 0.443f, 0.418f };
 
     public override void Init()
     {

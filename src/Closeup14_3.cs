@@ -87,6 +87,8 @@ public class Closeup14_3 : Closeup
     private void ResetPuzzle()
     {
         counter = 0;
+        pinsUpUnlocked = false;
+        pinsDownUnlocked = false;
         Sounds.instance.Play("MechSound3");
         int count = pinsUp.transform.childCount-1;
         for (int i = count; i > -1; i--)

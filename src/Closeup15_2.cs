@@ -93,7 +93,7 @@ public class Closeup15_2 : Closeup
         {
             renderers[i].sprite = lightSprites[currentCombo[i]];
         }
-
+        UpdateSideLights();
     }
 
     public void CheckComplete()

@@ -42,7 +42,7 @@ public class Closeup15_4 : Closeup
             
             GameObject current = rings.transform.GetChild(i).gameObject;
 
-            float ringAngle = Mathf.Round(current.transform.rotation.eulerAngles.z);
+            float ringAngle = Mathf.Round(current.transform.rotation.eulerAngles.z) % 360;
             if (ringAngle != 0)
             {
                 return;

@@ -60,6 +60,7 @@ public class Closeup6_4 : Closeup {
 
 
 	void OnLevelComplete() {
+		EnableTapArea("elevator1", false);
 		Sounds.instance.Play("click", 0.6f, true, false);
 		Hashtable args = new Hashtable();
 		args.Add("y", 6.0f);

@@ -81,7 +81,7 @@ public class Closeup7_6 : Closeup
             mask.SetActive(false);
         }
 
-        if (type == EventManager.InventoryEventType.Select && Inventory.instance.GetSelectedItemType() == "Room7Scipter" && previousSelected == "Room7Mask")
+        if (type == EventManager.InventoryEventType.Select && Inventory.instance.GetSelectedItemType() == "Room7Scipter" && previousSelected != null)
         {
             mask.SetActive(true);
             previousSelected = "Room7Scipter";

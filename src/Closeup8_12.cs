@@ -30,6 +30,11 @@ public class Closeup8_12 : Closeup
         dragging = false;
     }
 
+    void OnDestroy()
+    {
+        EventManager.OnInventoryEvent -= HandleInventoryEvent;
+    }
+
     void OnMouseDown()
     {
         if (Inventory.instance.GetSelectedItemType() == "Room8sheetPrinted")

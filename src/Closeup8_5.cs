@@ -19,6 +19,7 @@ public class Closeup8_5 : Closeup {
 	int 						showInt;
 	int 						hideInt;
 	bool						lightsEnabled;
+	bool						puzzleReported;
 	string						state				= "idle";
 
 	float						showDelay			= 0.5f;
@@ -177,6 +178,7 @@ public class Closeup8_5 : Closeup {
 	{
 		state = "puzzleComplete";
 		yield return new WaitForSeconds(1.0f);
+		puzzleReported = true;
 		level.CloseupAction("telescopePuzzleComplete");
 	}
 
@@ -188,6 +190,7 @@ public class Closeup8_5 : Closeup {
 
 	void OnEnable()
 	{
+		if(state == "puzzleComplete" && !puzzleReported) StartCoroutine(TelescopePuzzleComplete());
 		UpdateGreenLights();
 	}
 }

@@ -85,11 +85,11 @@ public class Closeup8_6 : Closeup {
 
 	void ShowStar()
 	{
-		starSpeed = 1 + Random.Range(1,2);
+		starSpeed = 1 + Random.Range(1f, 2f);
 		lastStarTime = Time.time;
 		Destroy(star);
 		star = (GameObject)Instantiate(starPrefab);
-		Vector2 pos = starPositions[Random.Range(0, starPositions.Length-1)];
+		Vector2 pos = starPositions[Random.Range(0, starPositions.Length)];
 		star.transform.localPosition = new Vector3(pos.x + Random.Range(0f, 100f)/100f, pos.y +Random.Range(0f, 50f)/100f,0);
 	}
 

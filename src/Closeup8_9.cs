@@ -38,6 +38,11 @@ public class Closeup8_9 : Closeup
 		dragging = false;
 	}
 
+	private void OnDestroy()
+	{
+		EventManager.OnInventoryEvent -= new EventManager.InventoryEvent(HandleInventoryEvent);
+	}
+
 	void OnMouseDown()
 	{
 		if (!flashlightOn)

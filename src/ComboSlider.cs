@@ -12,7 +12,7 @@ public class ComboSlider : MonoBehaviour
 
     public void Start()
     {
-        startY = gameObject.transform.position.y;
+        startY = gameObject.transform.localPosition.y;
     }
 
     public void FoldPinUp(int foldFactor)

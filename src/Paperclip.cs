@@ -29,6 +29,7 @@ public class Paperclip : MonoBehaviour
             if (pos < clipWidth)
                 return pin;
         }
+        sequenceComplete = true;
         return pins.transform.GetChild(count - 1).gameObject;
     }
 
@@ -38,7 +39,7 @@ public class Paperclip : MonoBehaviour
         moveTween.Add("x", startX);
         moveTween.Add("time", 0.15);
         moveTween.Add("easeType", iTween.EaseType.easeInOutCubic);
-        moveTween.Add("isLocal", true);
+        moveTween.Add("isLocal", false);
         iTween.MoveTo(gameObject, moveTween);
     }
 }

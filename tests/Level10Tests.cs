@@ -1,5 +1,6 @@
-// Level 10 (the cinema): a fixture scene with the stage, the container lock, the seats and the
-// left door's button lock, the path out through the left door, and the rules of the two locks.
+// Level 10 (the cinema): a fixture scene with the stage, the container lock, the seats, the left
+// door's button lock and the camera's wheel lock, the path out through the left door, and the rules
+// of the three locks.
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -11,7 +12,7 @@ public class Level10Tests
     Closeup10_2 container;
     Closeup10_3 puzzle;
     Closeup10_6 buttonLock;
-    GameObject clampTap, elementsTap;
+    GameObject clampTap, elementsTap, cameraButton;
 
     Level10 Enter()
     {
@@ -49,6 +50,23 @@ public class Level10Tests
                     Children(b, 1, "light").GetChild(0).gameObject.AddComponent<SpriteRenderer>();
                     c.buttons.Add(b);
                 }
+            });
+            for (int k = 7; k <= 10; k++)
+                if (k == 9) s.Closeup<Closeup10_9>(k); else s.Closeup<Closeup>(k);
+            s.Closeup<Closeup10_11>(11, 0, c => c.rotator = s.Part<Rotator>(c, "filmRotator"));
+            s.Closeup<Closeup10_12>(12, 11, c =>
+            {
+                // Scene angles of the small, normal and large wheel; the large one stands upright, a hair below 360.
+                foreach (float a in new[] { 60f, 120f, 359.6f })
+                {
+                    var w = Fixture.Child(c.gameObject, "wheel");
+                    w.transform.rotation = Quaternion.Euler(0, 0, a);
+                    w.SetActive(false);
+                    c.wheels.Add(w);
+                }
+                c.button.AddComponent<SpriteRenderer>();
+                foreach (string n in new[] { "wheelSmall", "wheelNormal", "wheelLarge", "installBtn" }) s.Area(c, n);
+                cameraButton = s.Area(c, "button");
             });
             s.CloseupButton(5);
         });
@@ -107,6 +125,23 @@ public class Level10Tests
         Press(Order.Skip(1).ToArray());
         Player.Run(1.5f);
         Assert.Equal(4, level.currentCloseupId);
+        Assert.Empty(Player.errors);
+    }
+
+    [Fact]
+    public void TheCameraLockOpensOnceEveryWheelStandsUpright()
+    {
+        Level10 level = Enter();
+        string[] parts = { "Room10GearLockSmall", "Room10GearLockMed", "Room10GearLockBig" };
+        foreach (string p in parts) Inventory.instance.CollectItem(p, default, true);
+        level.OpenCloseup(12);
+        Player.Run(0.5f);
+        foreach (string p in parts) Fixture.Use(p, "installBtn");
+        Fixture.Tap("wheelSmall");
+        Fixture.Tap("wheelNormal");
+        Fixture.Tap("wheelNormal");
+        Fixture.Tap(cameraButton, 2);
+        Assert.Equal(10, level.currentCloseupId);
         Assert.Empty(Player.errors);
     }
 

@@ -35,6 +35,7 @@ public class Level13Tests
                 s.Area(c, "pipesTap");
                 s.Tap(c, "1");
                 s.Tap(c, "2");
+                s.Tap(c, "4");
             });
             pipes = s.Closeup<Closeup13_4>(4, 3, c =>
             {
@@ -231,6 +232,14 @@ public class Level13Tests
         Fixture.Tap("2");
         Assert.True(timing.yellowLight.activeSelf);
         Assert.True(btnTap.activeSelf);
+
+        // The fourth lock resets too when the arrow overshoots its green area.
+        level.timingPuzzleState = 3;
+        Fixture.Back();
+        Fixture.Tap("4");
+        for (int i = 0; i < 4; i++) Fixture.Tap(btnTap, 0.05f);
+        Player.Run(1f);
+        Assert.Equal(1.05f, slider1.transform.position.y, 3);
         Assert.Empty(Player.errors);
     }
 }

@@ -34,6 +34,10 @@ public class Level14Tests
                 s.Area(c, "lockTap");
                 c.paperClips.SetActive(false);
                 c.blocker.transform.position = new Vector3(9, 0, 0);
+                // The holders sit off the closeup's origin, as in the scene.
+                c.pinsUp.transform.position = new Vector3(0, 0.5f, 0);
+                c.pinsDown.transform.position = new Vector3(0, -0.5f, 0);
+                c.paperClips.transform.position = new Vector3(0.5f, 0, 0);
                 // One pin a set: the upper clip folds the first, the lower clip the second.
                 clipUp = Clip(s, c, c.pinsUp, 1, 1, 1);
                 clipDown = Clip(s, c, c.pinsDown, 3, -1, 2);
@@ -189,6 +193,7 @@ public class Level14Tests
         Assert.Equal(-3f, clipDown.GetComponent<Slider>().xMin);
         Assert.Equal(-3f, clipDown.transform.position.x, 2);
         Assert.Equal(0, pinLock.pinsDown.transform.GetChild(0).GetComponent<ComboSlider>().sliderPos);
+        Assert.Equal(1f, pinLock.pinsUp.transform.GetChild(0).position.y, 3);
 
         Slide(clipUp);
         Assert.Equal(1, pinLock.pinsUp.transform.GetChild(0).GetComponent<ComboSlider>().sliderPos);
@@ -198,6 +203,23 @@ public class Level14Tests
         Assert.False(Fixture.Areas(box).transform.FindChild("lockTap").gameObject.activeSelf);
         Fixture.Tap("Room14Key");
         Assert.NotNull(Fixture.Item("Room14Key"));
+        Assert.Empty(Player.errors);
+    }
+
+    [Fact]
+    public void AResetLocksBothSetsAgain()
+    {
+        Level14 level = Enter();
+        level.OpenCloseup(3);
+        pinLock.paperClips.SetActive(true);
+        // Both pins first in order: the upper set opens, the lower clip out of turn resets all.
+        pinLock.pinsDown.transform.GetChild(0).GetComponent<ComboSlider>().sliderQueueOrder = 1;
+        Slide(clipUp);
+        Slide(clipDown);
+        Player.Run(0.5f);
+        Assert.Equal(0, pinLock.pinsUp.transform.GetChild(0).GetComponent<ComboSlider>().sliderPos);
+        Slide(clipDown);
+        Assert.Equal(2, level.currentCloseupId);
         Assert.Empty(Player.errors);
     }
 

@@ -176,6 +176,19 @@ public class Level15Tests
     }
 
     [Fact]
+    public void RingsThatStopAHairBelowZeroStillOpenTheMachine()
+    {
+        Level15 level = Enter();
+        rings[0].transform.localEulerAngles = new Vector3(0, 0, 71.6f);
+        level.OpenCloseup(4);
+        Fixture.Tap(rings[0]);
+        Fixture.Tap(rings[1]);
+        Fixture.Tap(rings[1], 2);
+        Assert.Equal(2, level.currentCloseupId);
+        Assert.Empty(Player.errors);
+    }
+
+    [Fact]
     public void SteamMachineWantsBothPressuresInRangeAndCompletesOnce()
     {
         Level15 level = Enter();

@@ -128,6 +128,11 @@ public class Level2Tests
     {
         Level2 level = Enter();
         level.OpenCloseup(5);
+        // Let go at once: the slider snaps to where it was flicked, not to where it still lags.
+        Fixture.Drag(sliders[3], new Vector3(1, 0), 1);
+        Assert.Equal(1f, sliders[3].GetComponent<Slider>().value);
+        Fixture.Drag(sliders[3], new Vector3(-1, 0), 1);
+        Assert.Equal(0f, sliders[3].GetComponent<Slider>().value);
         Fixture.Drag(sliders[0], new Vector3(1, 0), 1, 0.5f);
         Fixture.Drag(sliders[1], new Vector3(1, 0), 1, 0.5f);
         Fixture.Drag(sliders[2], new Vector3(1, 0), 1, 0.5f);

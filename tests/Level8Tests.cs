@@ -1,6 +1,7 @@
 // Level 8 (the observatory): a fixture scene with the main view's stars, the exit door (closeup 3),
-// the telescope (closeup 4) and its lift wheel (closeup 6) and the symbol lock (closeup 11), the path
-// out through the lock, the rules of its strips, and the lift after a wheel turned too early.
+// the telescope (closeup 4), the lights puzzle (closeup 5), the lift wheel (closeup 6) and the symbol
+// lock (closeup 11), the path out through the lock, the rules of its strips, the lift after a wheel
+// turned too early, and the lights puzzle left just before it reports.
 using UnityEngine;
 using Xunit;
 
@@ -21,7 +22,18 @@ public class Level8Tests
             s.level.starPositions = new[] { new Vector2(-2, 2), new Vector2(2, 2) };
             s.level.fallingStar = s.Part<FallingStar>(s.main.transform, "fallingStar");
             for (int k = 1; k <= 10; k++)
-                if (k != 3 && k != 4 && k != 6) s.Closeup<Closeup>(k);
+                if (k != 3 && k != 4 && k != 5 && k != 6) s.Closeup<Closeup>(k);
+            s.Closeup<Closeup8_5>(5, 0, c =>
+            {
+                c.lights = new PuzzleLight8[12];
+                for (int i = 0; i < 12; i++)
+                {
+                    c.lights[i] = s.Tap(c, "light" + i).AddComponent<PuzzleLight8>();
+                    c.lights[i].main = c; c.lights[i].id = i; c.lights[i].onState = Fixture.Child(c.lights[i].gameObject, "on");
+                }
+                c.greenLights = Fixture.Blanks(c, "green", 3);
+                s.Area(c, "button");
+            });
             s.Closeup<Closeup8_4>(4, 0, c => s.Area(c, "frontView"));
             s.Closeup<Closeup8_6>(6, 0, c =>
             {
@@ -94,6 +106,25 @@ public class Level8Tests
         level.OpenCloseup(6);
         Fixture.Turn(liftWheel.gameObject, -200);
         Assert.False(level.telescopeDown.activeSelf);
+        Assert.Empty(Player.errors);
+    }
+
+    [Fact]
+    public void TheLightsPuzzleLeftJustAfterItsLastRoundFinishesOnReturn()
+    {
+        Level8 level = Enter();
+        level.OpenCloseup(5);
+        foreach (int[] combo in new[] { new[] { 11, 5, 4, 0 }, new[] { 1, 5, 11, 9, 10 }, new[] { 3, 6, 9, 0, 4, 8 } })
+        {
+            Fixture.Tap("button", combo.Length * 0.9f + 0.2f);
+            foreach (int l in combo) Fixture.Tap("light" + l, 0.1f);
+            if (combo.Length < 6) Player.Run(1.1f);
+        }
+        Fixture.Back(); // within the second before the puzzle reports
+        Assert.Equal(-1, level.currentCloseupId);
+        level.OpenCloseup(5);
+        Player.Run(1.5f);
+        Assert.Equal(3, level.currentCloseupId); // the telescope, for its pipe
         Assert.Empty(Player.errors);
     }
 
