@@ -198,7 +198,7 @@ public class Level : MonoBehaviour
 				}
 			}
 		}
-		if(type == EventManager.InventoryEventType.Deselect && currentCloseupId > 0 && currentCloseup.isPopup && currentCloseup.inventoryItemId == item.type ){
+		if(type == EventManager.InventoryEventType.Deselect && currentCloseupId > -1 && currentCloseup.isPopup && currentCloseup.inventoryItemId == item.type ){
 			GoBack();
 		}
 	}

@@ -1,10 +1,12 @@
 using UnityEngine;
+using System.Collections.Generic;
 
 public class Level12 : Level
 {
     public bool gearsSolved;
     public GameObject[] lights;
     public GameObject currentLight;
+    Queue<GameObject> shownLights = new Queue<GameObject>();
 
     public override void InitLevel()
     {
@@ -18,12 +20,14 @@ public class Level12 : Level
         if (n > lights.Length - 1) n = lights.Length - 1;
         currentLight = lights[n];
         currentLight.SetActive(true);
+        shownLights.Enqueue(currentLight);
         Invoke("HideLight", 2);
     }
 
     public void HideLight()
     {
-        currentLight.SetActive(false);
+        GameObject light = shownLights.Dequeue();
+        if (!shownLights.Contains(light)) light.SetActive(false);
     }
 
     public override void CloseupAction(string action)

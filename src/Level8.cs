@@ -83,14 +83,14 @@ public class Level8 : Level
 
 	private void ShowStar()
 	{
-		starSpeed = 1 + UnityEngine.Random.Range(1, 2);
+		starSpeed = 1 + UnityEngine.Random.Range(1f, 2f);
 
 		lastStarTime = Time.time;
 		UnityEngine.Object.DestroyObject(star);
 
 		star = Instantiate(starPrefab);
 		
-		Vector2 v = starPositions[UnityEngine.Random.Range(0, starPositions.Length-1)];
+		Vector2 v = starPositions[UnityEngine.Random.Range(0, starPositions.Length)];
 		
 		star.transform.localPosition = new Vector3(v.x + (UnityEngine.Random.Range(0, 100) / 100f), v.y + UnityEngine.Random.Range(0, 50) / 100f, 0);
 	}

@@ -450,8 +450,8 @@ public class LevelSelect : MonoBehaviour
         else
         {
             zooming = true;
-            Invoke("ZoomComplete", .6f);
-            iTween.ValueTo(Camera.main.gameObject, iTween.Hash("from", scrollCamera.orthographicSize, "to", size, "time", scrollSpeed, "easetype", iTween.EaseType.easeInOutCubic, "onupdate", "UpdateOrthographicCameraSize", "onupdatetarget", gameObject));
+            Invoke("ZoomComplete", time);
+            iTween.ValueTo(Camera.main.gameObject, iTween.Hash("from", scrollCamera.orthographicSize, "to", size, "time", time, "easetype", iTween.EaseType.easeInOutCubic, "onupdate", "UpdateOrthographicCameraSize", "onupdatetarget", gameObject));
         }
     }
 

@@ -56,9 +56,9 @@ public class Meteor : MonoBehaviour {
       
       float xDiff = position.x - endPosition.x;
       float yDiff = position.y - endPosition.y;
-      // Arrival counts when the remaining gap on either axis is no larger than one frame's step on
+      // Arrival counts when the remaining gap on both axes is no larger than one frame's step on
       // that axis.
-      if (Math.Abs(xDiff) <= Math.Abs(velocity.x * Time.deltaTime) || Math.Abs(yDiff) <= Math.Abs(velocity.y * Time.deltaTime)) {
+      if (Math.Abs(xDiff) <= Math.Abs(velocity.x * Time.deltaTime) && Math.Abs(yDiff) <= Math.Abs(velocity.y * Time.deltaTime)) {
         HitGround ();
       }
     }

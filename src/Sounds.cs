@@ -19,7 +19,10 @@ public class Sounds : MonoBehaviour
 		if(instance == null)
 			instance = this;
 		else if(instance != this)
+		{
 			Destroy(gameObject);
+			return;
+		}
 
 		DontDestroyOnLoad(gameObject);
 		

@@ -559,7 +559,7 @@ public class Tutorial : MonoBehaviour
         else if (state < 6) state = 6;
         else if (state == 9) state = 10;
         else if (state == 10) state = 11;
-        else if (state < 10 && state < 14) state = 14;
+        else if (state > 10 && state < 14) state = 14;
         circle.SetActive(false);
     }
 

@@ -22,13 +22,16 @@ public class SaveLoad
             data.muteMusic = Sounds.muteMusic;
             data.lastCompleteLevel = Model.lastCompleteLevel;
 
-            StreamWriter writer = new StreamWriter(file);
-            writer.Write(JsonUtility.ToJson(data));
-            writer.Close();
+            using (StreamWriter writer = new StreamWriter(file))
+            {
+                writer.Write(JsonUtility.ToJson(data));
+                writer.Close();
+            }
         }
         catch(System.Exception e)
         {
             Debug.Log(e.Message);
+            return false;
         }
 
         return true;

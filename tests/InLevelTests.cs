@@ -1,5 +1,5 @@
 // Play inside a level entered as the player enters it, on small scenes of real levels: closeups, items,
-// level complete, ads and the outro, story, tutorial and help, ambient sounds, water tiles.
+// level complete, ads and the outro, story, tutorial and help, ambient sounds, water tiles, meteors.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -267,6 +267,23 @@ public class InLevelTests
             Assert.NotEqual(plays[i].clip, plays[i - 1].clip);
         }
         Assert.Equal(0.6f, source.volume);
+        Assert.Empty(Player.errors);
+    }
+
+    [Fact]
+    public void AMeteorFallingStraightDownFliesAllTheWayBeforeItLands()
+    {
+        Fixture.Boot();
+        Level level = Fixture.Enter<Level>(4, s => { });
+        Meteor meteor = Fixture.Child(level.mainLevel, "meteor").AddComponent<Meteor>();
+        meteor.startPosition = new Vector3(2, 6, 0);
+        meteor.endPosition = new Vector3(2, -4, 0);
+        Player.Run(0.5f);
+        Assert.True(meteor.flying);
+        Assert.InRange(meteor.transform.localPosition.y, -4f, 5.5f);
+        Player.Run(1.5f);
+        Assert.False(meteor.flying);
+        Assert.InRange(meteor.transform.localPosition.y, -4.3f, -3.7f);
         Assert.Empty(Player.errors);
     }
 

@@ -1,6 +1,6 @@
 // Level 12 (the forge): a fixture scene with what the way out needs (the pressure handles, the gear
 // ring, the box lock's sliders, the lava, the press and the exit's cog lock), the path to the exit,
-// and the rules of the handles, the gears, the sliders, the press and the cog lock.
+// and the rules of the handles, the gears, the sliders, the press, the cog lock and the random lights.
 using System;
 using System.Linq;
 using UnityEngine;
@@ -14,7 +14,8 @@ public class Level12Tests
     {
         return Fixture.Enter<Level12>(12, s =>
         {
-            s.level.lights = new[] { Fixture.Child(s.main, "light") };
+            s.level.lights = Fixture.Blanks(s.main.transform, "light", 3);
+            foreach (GameObject l in s.level.lights) l.SetActive(false);
             foreach (int b in new[] { 1, 3, 4, 6, 8 }) s.CloseupButton(b);
             foreach (string n in new[] { "BucketNoPicker", "Picker", "Belt" }) s.Pickable(s.main.transform, n, "Room12" + n);
             s.Closeup<Closeup12_1>(1, 0, c => Taps(s, c, "exitTap", "mainCamTap"));
@@ -164,6 +165,20 @@ public class Level12Tests
         Fixture.Turn(Find("handle2"), -10);
         Player.Run(2);
         Assert.Equal(3, level.currentCloseupId);
+        Assert.Empty(Player.errors);
+    }
+
+    [Fact]
+    public void EachRandomLightGoesOutTwoSecondsAfterItLastCameOn()
+    {
+        Level12 level = Enter();
+        Player.Run(3);
+        for (int f = 0; f < 10 * 60; f++)
+        {
+            Player.Frame();
+            Assert.True(level.currentLight.activeSelf);
+            Assert.InRange(level.lights.Count(l => l.activeSelf), 1, 2);
+        }
         Assert.Empty(Player.errors);
     }
 

@@ -16,6 +16,14 @@ public class SaveTests
         Assert.True(Model.haveLevelPack2 && Sounds.muteMusic);
         Assert.False(Model.haveLevelPack1 || Model.haveAllIn || Sounds.muteSfx);
         Assert.Equal(7, Model.lastCompleteLevel);
+
+        // The boot scene loaded again: its second Sounds goes and leaves the saved mutes as they are.
+        var again = new GameObject("Sounds");
+        again.SetActive(false);
+        Player.Fill(again.AddComponent<Sounds>());
+        again.SetActive(true);
+        Player.Frame();
+        Assert.True(Sounds.muteMusic && Sounds.instance.musicSource.mute);
         Assert.Empty(Player.errors);
     }
 
