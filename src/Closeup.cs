@@ -80,13 +80,13 @@ public class Closeup : MonoBehaviour
 
     }
 
-    public void EnableTapArea(string name, bool flag)
+    public void EnableTapArea(string name, bool active)
     {
         if (tapAreas == null) return;
         Transform t = tapAreas.transform.FindChild(name);
         if (t)
         {
-            t.gameObject.SetActive(flag);
+            t.gameObject.SetActive(active);
         }
     }   
 
@@ -108,8 +108,8 @@ public class Closeup : MonoBehaviour
         {
             // Only the first hit counts, and its GameObject name serves as the tap id, so tap
             // objects must carry the names that subclasses check for.
-            string id = hits[0].collider.gameObject.name;
-            Tapped(id);
+            string tapId = hits[0].collider.gameObject.name;
+            Tapped(tapId);
         }
     }
     

@@ -38,11 +38,11 @@ public class Closeup1_1 : Closeup
 		EnableTapArea("door", false);
 	}
 	
-	public void SetPanel(int id){
+	public void SetPanel(int index){
 		for(int i = 0; i < panels.Length; i++){
 			panels[i].SetActive(false);
 		}
-		panels[id].SetActive(true);
+		panels[index].SetActive(true);
 	}
 	
 	public override void Open () {

@@ -19,11 +19,11 @@ public class Closeup1_2 : Closeup
 		}
 	}
 	
-	public void SetPanel(int id){
+	public void SetPanel(int index){
 		for(int i = 0; i < panels.Length; i++){
 			panels[i].SetActive(false);
 		}
-		panels[id].SetActive(true);
+		panels[index].SetActive(true);
 	}
 	
 	public override void Open () {

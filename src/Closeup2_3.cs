@@ -89,11 +89,11 @@ public class Closeup2_3 : Closeup
 
             Vector3 endPos = new Vector3(wheel1.transform.localPosition.x + Mathf.Cos(rotation) * wheel1Radius, wheel1.transform.localPosition.y + Mathf.Sin(rotation) * wheel1Radius);
 
-            float a = piston1.transform.localPosition.x - endPos.x;
-            float b = piston1.transform.localPosition.y - endPos.y;
+            float dx = piston1.transform.localPosition.x - endPos.x;
+            float dy = piston1.transform.localPosition.y - endPos.y;
             // d is the direction from the crank point to piston1. Rotating by d + 90 points
             // piston1's local up axis back at the crank point.
-            float d = Mathf.Atan2(b, a) * Mathf.Rad2Deg;
+            float d = Mathf.Atan2(dy, dx) * Mathf.Rad2Deg;
 
             piston1.transform.rotation = Quaternion.AngleAxis(d + 90, Vector3.forward);
 

@@ -56,8 +56,8 @@ public class Closeup2_5 : Closeup
             // slider02 sits on a circle of radius 1.66 at rotation - 90; at rotation 0 that is
             // 1.66 straight below the gear's centre.
             float rot2 = (rotation - 90) * Mathf.Deg2Rad;
-            float x = (float)(gear.transform.localPosition.x + Mathf.Cos(rot2) * sliderRadius);
-            float y = (float)(gear.transform.localPosition.y + Mathf.Sin(rot2) * sliderRadius);
+            float x = gear.transform.localPosition.x + Mathf.Cos(rot2) * sliderRadius;
+            float y = gear.transform.localPosition.y + Mathf.Sin(rot2) * sliderRadius;
 
             slider2.transform.localPosition = new Vector3(x, y, 0);
             UpdatePiston();
@@ -66,8 +66,8 @@ public class Closeup2_5 : Closeup
             // radius 1.86, then shifted 3 to the right.
             rot2 = (rotation + 90) * Mathf.Deg2Rad;
 
-            x = (float)(gear.transform.localPosition.x + Mathf.Cos(rot2) * pistonRadius);
-            y = (float)(gear.transform.localPosition.y + Mathf.Sin(rot2) * pistonRadius);
+            x = gear.transform.localPosition.x + Mathf.Cos(rot2) * pistonRadius;
+            y = gear.transform.localPosition.y + Mathf.Sin(rot2) * pistonRadius;
 
             rightPiston.transform.localPosition = new Vector3(x + 3, y, 0);
         }

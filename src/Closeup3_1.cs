@@ -128,15 +128,15 @@ public class Closeup3_1 : Closeup
 
         Sounds.instance.Play("Train", 1f, false);
 
-        Hashtable args2 = new Hashtable();
+        Hashtable doorArgs = new Hashtable();
 
         // The door tween moves only y and runs alongside the car with the same duration and
         // easing.
-        args2.Add("y", 3.52);
-        args2.Add("time", 5);
-        args2.Add("easeType", iTween.EaseType.easeInOutCubic);
+        doorArgs.Add("y", 3.52);
+        doorArgs.Add("time", 5);
+        doorArgs.Add("easeType", iTween.EaseType.easeInOutCubic);
 
-        iTween.MoveTo(door, args2);
+        iTween.MoveTo(door, doorArgs);
 
         level.HideBackButton();
     }

@@ -27,11 +27,11 @@ public class Closeup3_5 : Closeup
 
         // Reads the digit at index 3, so tap ids must be at least four characters long with a
         // digit there, otherwise this throws; digits 1 to 4 index wires 0 to 3.
-        int id = int.Parse(tapId.Substring(3,1));
+        int wireNumber = int.Parse(tapId.Substring(3,1));
 
-        ToggleWire(id - 1);
+        ToggleWire(wireNumber - 1);
 
-        switch (id)
+        switch (wireNumber)
         {
 
             // Tap 1 toggles wire 0, and then switches wire 1 off only if it is on; it never turns

@@ -81,23 +81,23 @@ public class Closeup3_6 : Closeup
         }
 
         // Same id parsing as the wire puzzle: the digit at index 3, from 1 to 5, picks row 0 to 4.
-        int id = int.Parse(tapId.Substring(3, 1));
+        int rowNumber = int.Parse(tapId.Substring(3, 1));
 
-        MoveSigns(id - 1);
+        MoveSigns(rowNumber - 1);
     }
 
-    private void MoveSigns(int id)
+    private void MoveSigns(int row)
     {
         // Incremented before the tween. Example: a row at slot 4 becomes 5 and slides to y 6.6,
         // then its slot is reset to 0 and MoveComplete snaps it to y 0.
-        positions[id]++;
+        positions[row]++;
         Sounds.instance.Play("Click", 0.5f);
 
-        MoveRowToPosition(id, (positions[id] * itemDistance));
+        MoveRowToPosition(row, (positions[row] * itemDistance));
 
-        if (positions[id] == 5)
+        if (positions[row] == 5)
         {
-            positions[id] = 0;
+            positions[row] = 0;
         }
 
         // Assumes the puzzle is solved and clears the flag on any mismatch. The loop runs over
@@ -143,20 +143,20 @@ public class Closeup3_6 : Closeup
         Sounds.instance.Play("MachinePressLight", 0.5f);
     }
 
-    private void MoveRowToPosition(int id, float position, bool instant = false)
+    private void MoveRowToPosition(int row, float position, bool instant = false)
     {
 
         if (instant)
         {
             // The two-argument Vector3 keeps x, sets y and makes z zero.
-            signs[id].transform.position = new Vector3(signs[id].transform.position.x, position);
+            signs[row].transform.position = new Vector3(signs[row].transform.position.x, position);
         }
         else
         {
             // busy is cleared only in MoveComplete, which iTween calls by name when the tween
             // ends.
             busy = true;
-            targetId = id;
+            targetId = row;
             Hashtable args = new Hashtable();
 
             args.Add("y", position);
@@ -165,7 +165,7 @@ public class Closeup3_6 : Closeup
             args.Add("oncomplete", "MoveComplete");
             args.Add("oncompletetarget", gameObject);
 
-            iTween.MoveTo(signs[id], args);
+            iTween.MoveTo(signs[row], args);
         }
     }
     public void MoveComplete()

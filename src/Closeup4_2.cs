@@ -51,9 +51,9 @@ public class Closeup4_2 : Closeup {
 
 	private void StartJuiceFlow() {
 		Sounds.instance.Play("WaterPour", 0.6f, true);
-		Color nc = Color.white;
-		nc.a = 1f;
-		juice.GetComponent<SpriteRenderer>().color = nc;
+		Color juiceColor = Color.white;
+		juiceColor.a = 1f;
+		juice.GetComponent<SpriteRenderer>().color = juiceColor;
 		haveJuice = true;
 		Utils.FadeFrom(juice, 0f, 2f, 0f);
 		StartCoroutine(RemoveJuice());

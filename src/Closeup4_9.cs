@@ -206,7 +206,7 @@ public class Closeup4_9 : Closeup {
 			
 			iTween.RotateTo(wheel, rotateEffect);
 			grid[(int)topWheelTile.x, (int)topWheelTile.y] = 1;
-			if ((UnityEngine.Object)blockInWheel != null) {
+			if (blockInWheel != null) {
 				blockInWheel.SetOnTile(bottomWheelTile, GetTilePosition(bottomWheelTile) ,false);
 				grid[(int)bottomWheelTile.x, (int)bottomWheelTile.y] = 1;
 			}
@@ -220,7 +220,7 @@ public class Closeup4_9 : Closeup {
 			rotateEffect["z"] = 0;
 			iTween.RotateTo(wheel, rotateEffect);
 			grid[(int)bottomWheelTile.x, (int)bottomWheelTile.y] = 1;
-			if ((UnityEngine.Object)blockInWheel != null) {
+			if (blockInWheel != null) {
 				blockInWheel.SetOnTile(topWheelTile, GetTilePosition(topWheelTile) ,false);
 				grid[(int)topWheelTile.x, (int)topWheelTile.y] = 1;
 			}
