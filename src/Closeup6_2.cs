@@ -145,11 +145,11 @@ public class Closeup6_2 : Closeup {
 	private void MoveToPosition(Vector3 position) {
 		endPosition = position;
 		moving = true;
-		float distance = 0.2f * Vector3.Distance (position, pointer.transform.position);
+		float duration = 0.2f * Vector3.Distance (position, pointer.transform.position);
 		linePoints.Add (pointer.transform.position);
 		Hashtable args = new Hashtable ();
 		args.Add ("position", position);
-		args.Add ("time", distance);
+		args.Add ("time", duration);
 		args.Add ("isLocal", true);
 		args.Add ("onComplete", "MoveComplete");
 		args.Add ("onCompleteTarget", this.gameObject);

@@ -4,8 +4,8 @@ using System.Collections;
 public class Closeup6_4 : Closeup {
 
 	public static Closeup6_4 instance;
-    bool Elevator1 = false;
-    bool Elevator2 = false;
+    bool elevator1Open = false;
+    bool elevator2Open = false;
     bool showPuzzle = false;
 	public bool levelComplete = false;
 
@@ -82,11 +82,11 @@ public class Closeup6_4 : Closeup {
         GameObject currentDoor;
         if (index == 1){
             currentDoor = door01;
-            Elevator1 = true;
+            elevator1Open = true;
         }
         else {
             currentDoor = door02;
-            Elevator2 = true;
+            elevator2Open = true;
         }
         Hashtable args = new Hashtable();
         args.Add("y", 6.0f);
@@ -99,10 +99,10 @@ public class Closeup6_4 : Closeup {
 	}
 
     void MoveComplete() {
-        if (Elevator1) {
+        if (elevator1Open) {
             EnableTapArea("elevator1", true);
         }
-        if (Elevator2) {
+        if (elevator2Open) {
             EnableTapArea("elevator2", true);
         }
     }

@@ -33,10 +33,10 @@ public class Closeup6_6 : Closeup {
 	}
 
 	// set up bracket holders to start
-	IEnumerator SetupStartState(GameObject BracketHolder){
+	IEnumerator SetupStartState(GameObject bracketHolder){
 		yield return new WaitForSeconds(0.2f);
 
-		SetupBrackets(BracketHolder);
+		SetupBrackets(bracketHolder);
 	}
 
 	void SetupBrackets(GameObject bracketHolder){
@@ -82,8 +82,8 @@ public class Closeup6_6 : Closeup {
 			PrevSelected = slotholder;
 			selectedLight = slotholder [slotholder.Count - 1];
 			var slotChildLength = slotholder [slotholder.Count - 1].name.Length;
-			var num = slotholder [slotholder.Count - 1].name.Substring (slotChildLength - 1);
-			selectedLightIndex = int.Parse (num);
+			var digit = slotholder [slotholder.Count - 1].name.Substring (slotChildLength - 1);
+			selectedLightIndex = int.Parse (digit);
 
 			var selectVisual = selectedLight.transform.GetChild (0).gameObject;
 			// unlock brackets
@@ -121,8 +121,8 @@ public class Closeup6_6 : Closeup {
 		// check against the last one
 		if (slotholder.Count > 0) {
 			var childLength = slotholder [slotholder.Count - 1].name.Length;
-			var num = slotholder [slotholder.Count - 1].name.Substring (childLength - 1);
-			var lowestNum = int.Parse (num);
+			var digit = slotholder [slotholder.Count - 1].name.Substring (childLength - 1);
+			var lowestNum = int.Parse (digit);
 
 			if (lowestNum < selectedLightIndex) {
 				// deny clip
@@ -160,12 +160,12 @@ public class Closeup6_6 : Closeup {
 		var bracket = BracketHolder [bracketInd];
 		int slotLength = 0; // make sure we don't go out of range
 		var childLength = 0;
-		var num = "";
+		var digit = "";
 
 		if (slotholder.Count != 0) {
 			childLength = slotholder [slotholder.Count - 1].name.Length;
-			num = slotholder [slotholder.Count - 1].name.Substring (childLength - 1);
-			childLength = int.Parse (num);
+			digit = slotholder [slotholder.Count - 1].name.Substring (childLength - 1);
+			childLength = int.Parse (digit);
 			Debug.Log(childLength);
 			slotLength = slotholder.Count - 1;
 		} else {

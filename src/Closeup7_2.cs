@@ -59,13 +59,13 @@ public class Closeup7_2 : Closeup {
 		EventManager.OnInventoryEvent -= HandleInventoryEvent;
 	}
 
-	public void SetLights(int which, int num) {
-		lightsNum [which] = num;
+	public void SetLights(int which, int count) {
+		lightsNum [which] = count;
 		var lights = lights1;
 		if (which == 2)
 			lights = lights2;
 		for (int i = 0; i < lights.Length; i++) {
-			lights [i].TurnOn (i < num);
+			lights [i].TurnOn (i < count);
 		}
 	}
 
@@ -78,7 +78,7 @@ public class Closeup7_2 : Closeup {
 		}
 	}
 
-	void ShowRemote(bool flag = true) {
+	void ShowRemote(bool show = true) {
 		if (remote == null)
 			return;
 		iTween.Stop (remote);
@@ -86,7 +86,7 @@ public class Closeup7_2 : Closeup {
 		var t = new Hashtable ();
 
 		t.Add ("time", 0.6f);
-		if (!flag) {
+		if (!show) {
 			t.Add ("y", -5.45f);
 			t.Add ("easeType", iTween.EaseType.easeInBack);
 			Destroy (slider1.GetComponent<Slider>());

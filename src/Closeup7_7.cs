@@ -116,8 +116,8 @@ public class Closeup7_7 : Closeup
 
     private string GetMovementDirection()
     {
-        string name = targetArrow.name.Substring(targetArrow.name.Length - 1);
-        int index = int.Parse(name);
+        string digit = targetArrow.name.Substring(targetArrow.name.Length - 1);
+        int index = int.Parse(digit);
         if (index < 4)
         {
             return "right";

@@ -101,16 +101,16 @@ public class Closeup8_11 : Closeup
     #region puzzle finish
     private void CheckComplete()
     {
-        int i = 0;
+        int matches = 0;
         for (int j = 0; j < 6; j++)
         {
             GameObject slider = slidersHolder.transform.GetChild(j).gameObject;
             float currentX = Mathf.Round((slider.transform.position.x - startX) / fieldWidth);
             if (currentX != correctCombo[j])
                 continue;
-            i++;
+            matches++;
         }
-        if (i == 6)
+        if (matches == 6)
         {
             PuzzleComplete();
         }

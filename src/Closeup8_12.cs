@@ -96,9 +96,9 @@ public class Closeup8_12 : Closeup
         spriteUV.material.SetVector("_CutoutParams", new Vector4(position.x, position.y, size, 6));
     }
 
-    void ShowFlashlight(bool flag)
+    void ShowFlashlight(bool show)
     {
-        flashlightOn = flag;
+        flashlightOn = show;
         size = flashlightOn ? 4 : 0;
         position = startPosition;
         targetPosition = startPosition;

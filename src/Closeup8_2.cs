@@ -126,7 +126,7 @@ public class Closeup8_2 : Closeup {
 		}
 	}
 
-	void RemoveBoltInit(GameObject tool)
+	void RemoveBoltInit(GameObject handle)
 	{
 		Sounds.instance.Play("MechSound1");
 		StopAllCoroutines();
@@ -225,7 +225,7 @@ public class Closeup8_2 : Closeup {
 			{
 				GameObject otherTile = tiles.transform.GetChild(i).gameObject;
 				float otherTileRound = Mathf.Round(otherTile.transform.position.x / fieldWidth);
-				if(tileRound == otherTileRound && otherTile.gameObject.name != component.gameObject.name)
+				if(tileRound == otherTileRound && otherTile.name != component.gameObject.name)
 				{
 					int sortValue = component.gameObject.GetComponent<SpriteRenderer>().sortingOrder - 1;
 					otherTile.GetComponent<SpriteRenderer>().sortingOrder = sortValue;

@@ -69,8 +69,8 @@ public class Closeup8_6 : Closeup {
 	public override void UpdateChild()
 	{
 
-		Quaternion initial = Quaternion.Euler(new Vector3(0, 0, targetRotation));
-		telescope.transform.rotation = Quaternion.Slerp(telescope.transform.rotation, initial, Time.deltaTime*speed);
+		Quaternion target = Quaternion.Euler(new Vector3(0, 0, targetRotation));
+		telescope.transform.rotation = Quaternion.Slerp(telescope.transform.rotation, target, Time.deltaTime*speed);
 
 		if(Time.time-lastStarTime > starSpeed)
 		{
@@ -88,7 +88,7 @@ public class Closeup8_6 : Closeup {
 		starSpeed = 1 + Random.Range(1f, 2f);
 		lastStarTime = Time.time;
 		Destroy(star);
-		star = (GameObject)Instantiate(starPrefab);
+		star = Instantiate(starPrefab);
 		Vector2 pos = starPositions[Random.Range(0, starPositions.Length)];
 		star.transform.localPosition = new Vector3(pos.x + Random.Range(0f, 100f)/100f, pos.y +Random.Range(0f, 50f)/100f,0);
 	}

@@ -41,7 +41,7 @@ public class Closeup8_7 : Closeup
 	private bool paperIn;
 	private bool paperPrintDone;
 
-	private bool toggle;
+	private bool buttonDown;
 
 	private float hintAlpha;
 	private float hintTargetAlpha;
@@ -59,11 +59,11 @@ public class Closeup8_7 : Closeup
 	{
 		starCamera.transform.position = Vector3.Lerp(starCamera.transform.position, starfieldPosition, Time.deltaTime * 1.1f);
 
-		float diffTop = Mathf.Abs(SliderTop.transform.localPosition.x - targetPositionTop) * 5;
-		diffTop += Mathf.Abs(SliderLeft.transform.localPosition.y - targetPositionRight) * 5;
-		diffTop += Mathf.Abs(SliderRight.transform.localPosition.y - targetPositionLeft) * 5;
+		float totalDiff = Mathf.Abs(SliderTop.transform.localPosition.x - targetPositionTop) * 5;
+		totalDiff += Mathf.Abs(SliderLeft.transform.localPosition.y - targetPositionRight) * 5;
+		totalDiff += Mathf.Abs(SliderRight.transform.localPosition.y - targetPositionLeft) * 5;
 
-		hintTargetAlpha = 1 - diffTop;
+		hintTargetAlpha = 1 - totalDiff;
 
 		hintAlpha += (hintTargetAlpha - hintAlpha) / 10;
 		
@@ -166,16 +166,16 @@ public class Closeup8_7 : Closeup
 	{
 		if (component.name == "sliderLeft")
 		{
-			float val = ParseValue(value);
+			float degrees = ParseValue(value);
 			MoveVertical(value);
-			UpdateVerticalCoordinates(val);
+			UpdateVerticalCoordinates(degrees);
 		}
 
 		if (component.name == "sliderRight")
 		{
-			float val = ParseValue(value);
+			float degrees = ParseValue(value);
 			MoveHorizontal(value);
-			UpdateHorizontalCoordinates(val);
+			UpdateHorizontalCoordinates(degrees);
 		}
 
 		if (component.name == "sliderZoom")
@@ -221,15 +221,14 @@ public class Closeup8_7 : Closeup
 
 	private float ParseValue(float value)
 	{
-		float val = Mathf.Round(value * 360);
-		return val;
+		return Mathf.Round(value * 360);
 	}
 
 	private void ToggleButton()
 	{
-		toggle = !toggle;
-		buttonPressed.SetActive(toggle);
-		buttonUnpressed.SetActive(!toggle);
+		buttonDown = !buttonDown;
+		buttonPressed.SetActive(buttonDown);
+		buttonUnpressed.SetActive(!buttonDown);
 
 		Sounds.instance.Play("Click", 0.6f, true, false);
 	}

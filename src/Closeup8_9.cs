@@ -99,9 +99,9 @@ public class Closeup8_9 : Closeup
 		textUV.material.SetVector("_CutoutParams", new Vector4(position.x, position.y, size, 6));
 	}
 
-	private void ShowFlashlight(bool flag)
+	private void ShowFlashlight(bool show)
 	{
-		flashlightOn = flag;
+		flashlightOn = show;
 
 		size = flashlightOn ? 4 : 0;
 		position = startPosition;
