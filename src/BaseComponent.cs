@@ -24,7 +24,7 @@ public class BaseComponent : MonoBehaviour
     // Use this for initialization
     void Start ()
 	{
-		tapArea = gameObject.AddComponent<BoxCollider2D>() as BoxCollider2D;
+		tapArea = gameObject.AddComponent<BoxCollider2D>();
         // A zero on one scale axis leaves that axis unchanged; for example, a scale of (1.5, 0)
         // widens the box by half and keeps its height.
         if(colliderScale.x != 0)
@@ -40,14 +40,14 @@ public class BaseComponent : MonoBehaviour
 		
 	}
     
-    public void Enable(bool flag, bool keepUpdating = true)
+    public void Enable(bool enable, bool keepUpdating = true)
     {
-        isEnabled = flag;
+        isEnabled = enable;
         doUpdate = keepUpdating;
         OnEnabled(isEnabled);
     }
 
-    public virtual void OnEnabled(bool flag)
+    public virtual void OnEnabled(bool enable)
     {
         
     }

@@ -101,10 +101,10 @@ public class Closeup10_1 : Closeup
 		
 	}
 
-	internal void ToggleMovie(bool flag)
+	internal void ToggleMovie(bool play)
 	{
 
-		if(!flag)
+		if(!play)
 		{
 			movie.Stop(Closeup10_11.instance.movie.frame);
 		}

@@ -122,11 +122,11 @@ public class Closeup10_11 : Closeup
 		}
 	}
 
-	private void EnableManualRotation(bool flag)
+	private void EnableManualRotation(bool enable)
 	{
-		rotator.Enable(flag);
+		rotator.Enable(enable);
 		rotator.SetRotation(backRoll1.transform.rotation.eulerAngles.z);
-		if(flag) startAngle = rotator.targetAngle;
+		if(enable) startAngle = rotator.targetAngle;
 	}
 
 
@@ -301,9 +301,9 @@ public class Closeup10_11 : Closeup
 	}
 
 
-	internal void ToggleMovie(bool flag)
+	internal void ToggleMovie(bool play)
 	{
-		if(flag)movie.Play();
+		if(play)movie.Play();
 		else movie.Stop(-1);
 	}
 

@@ -74,16 +74,16 @@ public class Closeup10_6 : Closeup
 		Sounds.instance.Play ("ClickDistinct", 0.6f);
 
 		GameObject o = buttons [index].transform.GetChild (0).gameObject;
-		bool flag = o.GetComponent<Renderer> ().enabled;
-		flag = !flag;
+		bool visible = o.GetComponent<Renderer> ().enabled;
+		visible = !visible;
 
-		if (flag) {
+		if (visible) {
 			int at = System.Array.IndexOf (currentCombo, index, 0, buttonCounter);
 			System.Array.Copy (currentCombo, at + 1, currentCombo, at, --buttonCounter - at);
 		} else
 			currentCombo [buttonCounter++] = index;
 
-		o.GetComponent<Renderer> ().enabled = flag;
+		o.GetComponent<Renderer> ().enabled = visible;
 
 		if (buttonCounter == 10) {
 

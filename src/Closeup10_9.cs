@@ -41,10 +41,10 @@ public class Closeup10_9 : Closeup
 
 	#endregion
 
-	public void ToggleCamera (bool flag)
+	public void ToggleCamera (bool on)
 	{
-		buttonToggle = flag;
-		onButton.SetActive (flag);
+		buttonToggle = on;
+		onButton.SetActive (on);
 	}
 
 	public void CameraUnlocked ()
@@ -92,9 +92,7 @@ public class Closeup10_9 : Closeup
 
 	public void StartRollSpin ()
 	{
-		var rotation = frontRoll1.transform.rotation;
-
-		var z = rotation.eulerAngles.z;
+		var z = frontRoll1.transform.rotation.eulerAngles.z;
 
 		var angle = Mathf.Round (z + 720);
 

@@ -48,15 +48,15 @@ public class Closeup11_11 : Closeup
 	{
 		int length = allSources.Count;
 		for (int i = 0; i < length; i++) {
-			GameObject o = allSources [i];
-			o.SetActive (true);
+			GameObject source = allSources [i];
+			source.SetActive (true);
 
 		}
 
 		for (int i = 0; i < initialPipes.transform.childCount; i++) {
 
-			GameObject o = initialPipes.transform.GetChild (i).gameObject.transform.GetChild (0).gameObject;
-			o.SetActive (true);
+			GameObject pipe = initialPipes.transform.GetChild (i).GetChild (0).gameObject;
+			pipe.SetActive (true);
 		}
 	}
 
@@ -115,30 +115,30 @@ public class Closeup11_11 : Closeup
 	{
 		int count = allSources.Count - 1;
 		for (int i = count; i >= 0; i--) {
-			GameObject o = allSources [i];
-			List<GameObject> sources = o.GetComponent<HydrantLock> ().sources;
+			GameObject source = allSources [i];
+			List<GameObject> sources = source.GetComponent<HydrantLock> ().sources;
 			bool overallIsActive = HasActiveSeource (sources);
-			bool hasHydrant = o.GetComponent<HydrantLock> ().hasHydrant;
+			bool hasHydrant = source.GetComponent<HydrantLock> ().hasHydrant;
 
 			if (overallIsActive) {
 
-				GameObject[] pipes = o.GetComponent<HydrantLock> ().forwardPipesArr;
+				GameObject[] pipes = source.GetComponent<HydrantLock> ().forwardPipesArr;
 				int length = pipes.Length;
 
 				if (hasHydrant) {
 					for (int j = 0; j < length; j++) {
-						GameObject oo = pipes [j].gameObject.transform.GetChild (0).gameObject;
+						GameObject pipe = pipes [j].transform.GetChild (0).gameObject;
 
-						o.GetComponent<HydrantLock> ().sourceIsActive = true;
-						oo.SetActive (overallIsActive);
+						source.GetComponent<HydrantLock> ().sourceIsActive = true;
+						pipe.SetActive (overallIsActive);
 					}
 				}
 			}
 
 			//set active backward/alternative pipes if not null
-			if (o.GetComponent<HydrantLock> ().alternativeSource != null) {
-				bool isActive = o.GetComponent<HydrantLock> ().alternativeSource.activeSelf;
-				o.GetComponent<HydrantLock> ().ActivateBackwardPipes (isActive);
+			if (source.GetComponent<HydrantLock> ().alternativeSource != null) {
+				bool isActive = source.GetComponent<HydrantLock> ().alternativeSource.activeSelf;
+				source.GetComponent<HydrantLock> ().ActivateBackwardPipes (isActive);
 
 			}
 
@@ -155,30 +155,30 @@ public class Closeup11_11 : Closeup
 		int count = allSources.Count - 1;
 		stopToggle = true;
 		for (int i = 0; i < count; i++) {
-			GameObject o = allSources [i];
-			List<GameObject> sources = o.GetComponent<HydrantLock> ().sources;
+			GameObject source = allSources [i];
+			List<GameObject> sources = source.GetComponent<HydrantLock> ().sources;
 			bool overallIsActive = HasActiveSeource (sources);
-			bool hasHydrant = o.GetComponent<HydrantLock> ().hasHydrant;
+			bool hasHydrant = source.GetComponent<HydrantLock> ().hasHydrant;
 
 			if (overallIsActive) {
 
-				GameObject[] pipes = o.GetComponent<HydrantLock> ().forwardPipesArr;
+				GameObject[] pipes = source.GetComponent<HydrantLock> ().forwardPipesArr;
 				int length = pipes.Length;
 
 				if (hasHydrant) {
 					for (int j = 0; j < length; j++) {
-						GameObject oo = pipes [j].gameObject.transform.GetChild (0).gameObject;
+						GameObject pipe = pipes [j].transform.GetChild (0).gameObject;
 
-						o.GetComponent<HydrantLock> ().sourceIsActive = true;
-						oo.SetActive (overallIsActive);
+						source.GetComponent<HydrantLock> ().sourceIsActive = true;
+						pipe.SetActive (overallIsActive);
 					}
 				}
 			}
 
 			//set active backward/alternative pipes if not null
-			if (o.GetComponent<HydrantLock> ().alternativeSource != null) {
-				bool isActive = o.GetComponent<HydrantLock> ().alternativeSource.activeSelf;
-				o.GetComponent<HydrantLock> ().ActivateBackwardPipes (isActive);
+			if (source.GetComponent<HydrantLock> ().alternativeSource != null) {
+				bool isActive = source.GetComponent<HydrantLock> ().alternativeSource.activeSelf;
+				source.GetComponent<HydrantLock> ().ActivateBackwardPipes (isActive);
 
 			}
 
@@ -227,22 +227,22 @@ public class Closeup11_11 : Closeup
 	{
 		int count = allSources.Count;
 		for (int i = 0; i < count; i++) {
-			GameObject o = allSources [i];
-			List<GameObject> sources = o.GetComponent<HydrantLock> ().sources;
+			GameObject source = allSources [i];
+			List<GameObject> sources = source.GetComponent<HydrantLock> ().sources;
 			bool overallIsActive = HasActiveSeource (sources);
-			bool hasHydrant = o.GetComponent<HydrantLock> ().hasHydrant;
+			bool hasHydrant = source.GetComponent<HydrantLock> ().hasHydrant;
 
 			if (!overallIsActive) {
 
-				GameObject[] pipes = o.GetComponent<HydrantLock> ().forwardPipesArr;
+				GameObject[] pipes = source.GetComponent<HydrantLock> ().forwardPipesArr;
 				int length = pipes.Length;
 
 				if (hasHydrant) {
 					for (int j = 0; j < length; j++) {
-						GameObject oo = pipes [j].gameObject.transform.GetChild (0).gameObject;
+						GameObject pipe = pipes [j].transform.GetChild (0).gameObject;
 
-						o.GetComponent<HydrantLock> ().sourceIsActive = false;
-						oo.SetActive (false);
+						source.GetComponent<HydrantLock> ().sourceIsActive = false;
+						pipe.SetActive (false);
 					}
 				}
 			}

@@ -51,7 +51,7 @@ public class Closeup11_3 : Closeup
 		Sounds.instance.Play ("MachineLoop", 1f);
 		for (int i = 0; i < barcount; i++) {
 			
-			GameObject o = metalBars.transform.GetChild (i).gameObject;
+			GameObject bar = metalBars.transform.GetChild (i).gameObject;
 			Hashtable settings = new Hashtable ();
 			settings.Add ("y", -6f);
 			settings.Add ("time", 1.2f);
@@ -59,7 +59,7 @@ public class Closeup11_3 : Closeup
 			settings.Add ("easeType", iTween.EaseType.easeInOutCubic);
 
 
-			iTween.MoveTo (o, settings);
+			iTween.MoveTo (bar, settings);
 
 
 		}

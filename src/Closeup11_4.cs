@@ -34,7 +34,7 @@ public class Closeup11_4 : Closeup
 		}
 	}
 
-	public void LetterChanged (SliderToggle slider, float startY)
+	public void LetterChanged (SliderToggle slider, float startX)
 	{
 
 		currentCombo [slider.id] = slider.position;

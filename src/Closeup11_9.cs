@@ -54,7 +54,7 @@ public class Closeup11_9 : Closeup {
 	private void TurnCardboard(){
 		Sounds.instance.Play("FabricShort", 1f, true);
 		puzzle.gameObject.SetActive(false);
-		glue.gameObject.SetActive(false);
+		glue.SetActive(false);
 		Hashtable properties = new Hashtable();
 		properties.Add("scale", new Vector3(1f, 0.01f, 1f));
 		properties.Add("time", 0.4f);

@@ -65,10 +65,10 @@ public class Rotator : BaseComponent {
     // The dial's centre in screen space; later pointer angles are measured around this point, so
     // it must be taken before the first Update of the drag.
     screenPos = Camera.main.WorldToScreenPoint (transform.position);
-    var v3 = Input.mousePosition - screenPos;
+    var toPointer = Input.mousePosition - screenPos;
     // Seeds angle with the pointer's direction at press time, so the first dragged frame turns the
     // dial only by movement made after the press.
-    angle = Mathf.Atan2 (v3.y, v3.x) * Mathf.Rad2Deg;
+    angle = Mathf.Atan2 (toPointer.y, toPointer.x) * Mathf.Rad2Deg;
 		dragging = true;
 		if (main != null)
 			main.ComponentAction (this, 0, "startDrag");
@@ -96,8 +96,8 @@ public class Rotator : BaseComponent {
   /// Disabling ends any drag in progress. OnMouseUp clears dragging before its isEnabled check, so
   /// the dial stops following the pointer even though no release is reported.
   /// </summary>
-  public override void OnEnabled(bool flag) {
-    if (!flag) {
+  public override void OnEnabled(bool enable) {
+    if (!enable) {
       OnMouseUp();
     }
   }
@@ -117,14 +117,14 @@ public class Rotator : BaseComponent {
       return;
     float snapAngle = targetAngle;
     
-    float inc = 10000;
+    float nearestDiff = 10000;
     for (int i = 0; i < snapAngles.Length; i++) {
       // Picks the snap angle nearest the current target, and ties keep the earlier entry. A
       // candidate must be closer than 10000 degrees to count, and with none found the target stays
       // unchanged.
       float diff = Mathf.Abs(snapAngles[i] - targetAngle);
-      if (diff < inc) {
-        inc = diff;
+      if (diff < nearestDiff) {
+        nearestDiff = diff;
         snapAngle = snapAngles[i];
       }
     }
@@ -142,8 +142,8 @@ public class Rotator : BaseComponent {
     if (dragging) {
     // Make the circle's position relative to the mouse
       oldAngle = angle;
-      var v3 = Input.mousePosition - screenPos;
-      angle = Mathf.Atan2 (v3.y, v3.x) * Mathf.Rad2Deg;
+      var toPointer = Input.mousePosition - screenPos;
+      angle = Mathf.Atan2 (toPointer.y, toPointer.x) * Mathf.Rad2Deg;
       // DeltaAngle(angle, oldAngle) is oldAngle minus angle, wrapped to -180..180. If the pointer
       // angle goes from 10 to 20 degrees, delta is -10, targetAngle rises by 10 and value falls by
       // 10. The wrap keeps a crossing of the ±180 line from producing a jump of nearly 360.
@@ -262,15 +262,15 @@ public class Slider : BaseComponent {
       return;
     float snapPos;
     float val = 0;
-    float inc = 10000;
+    float nearestDiff = 10000;
     if (direction == SliderType.Horizontal) {
       float cur = position.x;
       snapPos = xMin;
       snapInt = 0;
       for (int i = 0; i < snapPositions.Length; i++) {
         float diff = Mathf.Abs(snapPositions[i] - cur);
-        if (diff < inc) {
-          inc = diff;
+        if (diff < nearestDiff) {
+          nearestDiff = diff;
           snapInt = i;
           snapPos = snapPositions[i];
         }
@@ -292,8 +292,8 @@ public class Slider : BaseComponent {
       snapInt = 0;
       for (int i = 0; i < snapPositions.Length; i++) {
         float diff = Mathf.Abs(snapPositions[i] - cur);
-        if (diff < inc) {
-          inc = diff;
+        if (diff < nearestDiff) {
+          nearestDiff = diff;
           snapInt = i;
           snapPos = snapPositions[i];
         }
@@ -398,8 +398,8 @@ public class SpriteButton : BaseComponent {
       main.ComponentAction(this, 0, "up");
     }
 
-    public void SetState (bool flag = true) {
-    if (flag) {
+    public void SetState (bool on = true) {
+    if (on) {
       gameObject.GetComponent<SpriteRenderer>().sprite = onSprite;
     } else {
       gameObject.GetComponent<SpriteRenderer>().sprite = offSprite;
@@ -433,7 +433,7 @@ public class UseTarget : BaseComponent {
     }
     }
 
-    public void SetId(string i) {
-      id = i;
+    public void SetId(string newId) {
+      id = newId;
     }
 }
