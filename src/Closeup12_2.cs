@@ -100,13 +100,13 @@ public class Closeup12_2 : Closeup {
 
 	}
 
-	void UpdateCogs(string component){
+	void UpdateCogs(string buttonName){
 
-		if (component == "button1"){
+		if (buttonName == "button1"){
 
 			cog1.transform.rotation = Quaternion.AngleAxis(cog1.transform.rotation.eulerAngles.z- 250 * Time.deltaTime , Vector3.forward);	
 
-		}else if (component == "button2"){
+		}else if (buttonName == "button2"){
 
 			if(zone1Active){
 
@@ -114,7 +114,7 @@ public class Closeup12_2 : Closeup {
 
 			}
 
-		}else if (component == "button3"){
+		}else if (buttonName == "button3"){
 
 			if(zone2Active){
 				

@@ -54,9 +54,9 @@ public class Closeup13_2 : Closeup
     void OnRotateComplete()
     {
         Sounds.instance.Play("MechSound3", 0.6f, true, false);
-        float v = oilPumpIsActive ? -180 : 0;
-        wheel.GetComponent<Rotator>().targetAngle = v;
-        wheel.GetComponent<Rotator>().currentAngle = v;
+        float angle = oilPumpIsActive ? -180 : 0;
+        wheel.GetComponent<Rotator>().targetAngle = angle;
+        wheel.GetComponent<Rotator>().currentAngle = angle;
         if (oilPumpIsActive)
         {
             level.CloseupAction("valveTurned");

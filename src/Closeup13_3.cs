@@ -22,8 +22,8 @@ public class Closeup13_3 : Closeup
             return;
         }
         //we open the puzzle
-        int n = int.Parse(tapId.Substring(0, 1));
-        Closeup13_5.instance.SetPuzzle(n);
+        int puzzleNumber = int.Parse(tapId.Substring(0, 1));
+        Closeup13_5.instance.SetPuzzle(puzzleNumber);
         level.OpenCloseup(5);
     }
 

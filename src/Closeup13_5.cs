@@ -47,9 +47,9 @@ public class Closeup13_5 : Closeup
         arrowStartY = arrow.transform.position.y;
     }
 
-    internal void SetPuzzle(int n)
+    internal void SetPuzzle(int puzzleNumber)
     {
-        currentPuzzle = n;
+        currentPuzzle = puzzleNumber;
 
         counter = 0;
 
@@ -62,14 +62,14 @@ public class Closeup13_5 : Closeup
         print("SetPuzzle " + rangeStart);
 
         int state = ((Level13)Level.instance).timingPuzzleState;
-        bool pipes = ((Level13)Level.instance).pipesPuzzleComplete;
-        canPlay = (currentPuzzle == state + 1) && pipes;
-        puzzleComplete = (currentPuzzle < state + 1) && pipes;
+        bool pipesComplete = ((Level13)Level.instance).pipesPuzzleComplete;
+        canPlay = (currentPuzzle == state + 1) && pipesComplete;
+        puzzleComplete = (currentPuzzle < state + 1) && pipesComplete;
 
-        offLight.SetActive(!pipes);
+        offLight.SetActive(!pipesComplete);
         yellowLight.SetActive(canPlay);
-        redLight.SetActive(currentPuzzle > state + 1 && pipes);
-        greenLight.SetActive(currentPuzzle < state + 1 && pipes);
+        redLight.SetActive(currentPuzzle > state + 1 && pipesComplete);
+        greenLight.SetActive(currentPuzzle < state + 1 && pipesComplete);
 
         EnableTapArea("btnTap", canPlay);
 

@@ -100,8 +100,8 @@ public class Closeup14_3 : Closeup
             pinDown.GetComponent<ComboSlider>().ResetPin(delay);
         }
 
-        int count1 = paperClips.transform.childCount;
-        for (int i = 0; i < count1; i++)
+        int clipCount = paperClips.transform.childCount;
+        for (int i = 0; i < clipCount; i++)
         {
             GameObject clip = paperClips.transform.GetChild(i).gameObject;
             clip.GetComponent<Slider>().doUpdate = false;
@@ -128,8 +128,8 @@ public class Closeup14_3 : Closeup
 
     private void PuzzleComplete()
     {
-        int count1 = paperClips.transform.childCount;
-        for (int i = 0; i < count1; i++)
+        int clipCount = paperClips.transform.childCount;
+        for (int i = 0; i < clipCount; i++)
         {
             GameObject clip = paperClips.transform.GetChild(i).gameObject;
             clip.GetComponent<Slider>().enabled = false;

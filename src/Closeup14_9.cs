@@ -82,15 +82,15 @@ public class Closeup14_9 : Closeup
         }
     }
 
-    private void LiftConnector(GameObject component)
+    private void LiftConnector(GameObject lever)
     {
-        component.GetComponent<Slider>().isEnabled = false;
+        lever.GetComponent<Slider>().isEnabled = false;
         level.CloseupAction("connectorLifted");
     }
 
-    private void StartTrain(GameObject component)
+    private void StartTrain(GameObject steeringWheel)
     {
-        component.GetComponent<Rotator>().isEnabled = false;
+        steeringWheel.GetComponent<Rotator>().isEnabled = false;
         Sounds.instance.Play("Train");
         Hashtable scaleTween = new Hashtable();
         scaleTween.Add("scale", new Vector3(3.55f, 3.55f, 1));

@@ -30,9 +30,9 @@ public class Closeup15_11 : Closeup
         }
     }
 
-    void StartTrain(GameObject component)
+    void StartTrain(GameObject steeringWheel)
     {
-        component.GetComponent<Rotator>().isEnabled = false;
+        steeringWheel.GetComponent<Rotator>().isEnabled = false;
         //start torrein
         Sounds.instance.Play("Train", 0.6f, true, false);
 
@@ -42,13 +42,13 @@ public class Closeup15_11 : Closeup
         ht.Add("easeType", iTween.EaseType.easeInQuad);
         iTween.ScaleTo(gateBackground, ht);
 
-        Hashtable ht1 = new Hashtable();
+        Hashtable moveTween = new Hashtable();
 
-        ht1.Add("y", 3.67f);
-        ht1.Add("x", 4.60f);
-        ht1.Add("time", 10f);
-        ht1.Add("easeType", iTween.EaseType.easeInQuad);
-        iTween.MoveTo(gateBackground, ht1);
+        moveTween.Add("y", 3.67f);
+        moveTween.Add("x", 4.60f);
+        moveTween.Add("time", 10f);
+        moveTween.Add("easeType", iTween.EaseType.easeInQuad);
+        iTween.MoveTo(gateBackground, moveTween);
 
         Vector3 angles = arrow.transform.rotation.eulerAngles;
         float arrowAngle = Mathf.Round(angles.z - 120);

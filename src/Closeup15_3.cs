@@ -65,7 +65,7 @@ public class Closeup15_3 : Closeup
             ht.Add("isLocal", true);
             ht.Add("easeType", iTween.EaseType.easeInOutCubic);
             ht.Add("oncomplete", "OnTweenComplete");
-            ht.Add("oncompletetarget", base.gameObject);
+            ht.Add("oncompletetarget", gameObject);
             ht.Add("oncompleteparams", barriers[i]);
 
 

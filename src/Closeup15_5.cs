@@ -136,12 +136,12 @@ public class Closeup15_5 : Closeup
 
     float GetNewPos(GameObject target, float increment)
     {
-        float num = increment - 0;
+        float newPos = increment;
         if (target.GetComponent<PressurePump>().isReversed)
         {
-            num = -num;
+            newPos = -newPos;
         }
-        return num;
+        return newPos;
     }
 
 

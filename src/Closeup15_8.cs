@@ -38,17 +38,17 @@ public class Closeup15_8 : Closeup
     bool HasPowder()
     {
 
-        bool unlockBarrier = false;
+        bool powderUsed = false;
         if (Inventory.instance.GetSelectedItemType() == "Room15BrushPowder")
         {
             Sounds.instance.Play("Woosh", 0.6f, true, false);
-            unlockBarrier = true;
+            powderUsed = true;
             powder.SetActive(true);
             Utils.FadeFrom(powder, 0f, 0.2f, 0f);
             Inventory.instance.RemoveItemOfType("Room15BrushPowder");
         }
 
-        return unlockBarrier;
+        return powderUsed;
 
     }
 
