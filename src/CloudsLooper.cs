@@ -15,35 +15,35 @@ public class CloudsLooper : MonoBehaviour
 
     public void Start()
     {
-        this.startX = this.clouds.transform.position.x;
-        this.StartLoop();
+        startX = clouds.transform.position.x;
+        StartLoop();
     }
 
     public void StartLoop()
     {
-        float num = UnityEngine.Random.Range(this.minY, this.maxY);
-        this.clouds.transform.position = new Vector3(this.startX, num, 0f);
-        this.clouds.transform.localScale = new Vector3(this.scaleX, this.scaleY, 0f);
-        Hashtable hashtable = new Hashtable();
-        hashtable.Add("x", -10f);
-        hashtable.Add("y", num + 0.15f);
-        hashtable.Add("time", this.speed);
-        hashtable.Add("easeType", "linear");
-        hashtable.Add("isLocal", true);
-        hashtable.Add("oncomplete", "ResetClouds");
-        hashtable.Add("oncompletetarget", base.gameObject);
-        iTween.MoveTo(this.clouds, hashtable);
-        Hashtable hashtable2 = new Hashtable();
-        float num2 = this.clouds.transform.localScale.x * 0.8f;
-        hashtable2.Add("scale", new Vector3(num2, num2, num2));
-        hashtable2.Add("time", this.speed);
-        hashtable2.Add("easeType", iTween.EaseType.linear);
-        hashtable2.Add("isLocal", true);
-        iTween.ScaleTo(this.clouds, hashtable2);
+        float cloudsY = UnityEngine.Random.Range(minY, maxY);
+        clouds.transform.position = new Vector3(startX, cloudsY, 0f);
+        clouds.transform.localScale = new Vector3(scaleX, scaleY, 0f);
+        Hashtable moveArgs = new Hashtable();
+        moveArgs.Add("x", -10f);
+        moveArgs.Add("y", cloudsY + 0.15f);
+        moveArgs.Add("time", speed);
+        moveArgs.Add("easeType", "linear");
+        moveArgs.Add("isLocal", true);
+        moveArgs.Add("oncomplete", "ResetClouds");
+        moveArgs.Add("oncompletetarget", gameObject);
+        iTween.MoveTo(clouds, moveArgs);
+        Hashtable scaleArgs = new Hashtable();
+        float targetScale = clouds.transform.localScale.x * 0.8f;
+        scaleArgs.Add("scale", new Vector3(targetScale, targetScale, targetScale));
+        scaleArgs.Add("time", speed);
+        scaleArgs.Add("easeType", iTween.EaseType.linear);
+        scaleArgs.Add("isLocal", true);
+        iTween.ScaleTo(clouds, scaleArgs);
     }
 
     public void ResetClouds()
     {
-        base.Invoke("StartLoop", this.spawnInterval);
+        Invoke("StartLoop", spawnInterval);
     }
 }

@@ -33,8 +33,8 @@ public class FallingStar : MonoBehaviour
 
 		transform.localRotation = Quaternion.Euler(new Vector3(0, 0, angle));
 
-		velocity.x = (float)Math.Cos(angle * 0.017453292f) * speed;
-        velocity.y = (float)Math.Sin(angle * 0.017453292f) * speed;
+		velocity.x = (float)Math.Cos(angle * Mathf.Deg2Rad) * speed;
+        velocity.y = (float)Math.Sin(angle * Mathf.Deg2Rad) * speed;
 
 		transform.localPosition = position;
 

@@ -149,9 +149,9 @@ public class Level10 : Level
 		
 	}
 
-	void OnCameraToggle (bool flag)
+	void OnCameraToggle (bool cameraOn)
 	{
-		Closeup10_9.instance.ToggleCamera (flag);
+		Closeup10_9.instance.ToggleCamera (cameraOn);
 
 	}
 

@@ -20,9 +20,9 @@ public class LockSlider : MonoBehaviour
 
     void TwenSlider()
     {
-        float p = isUpsideDown ? -0.7f : 0.7f;
+        float slideOffset = isUpsideDown ? -0.7f : 0.7f;
         Hashtable h = new Hashtable();
-        h.Add("y", posY + p);
+        h.Add("y", posY + slideOffset);
         h.Add("time", 0.5f);
         h.Add("easeType", iTween.EaseType.easeInOutCubic);
         iTween.MoveTo(transform.gameObject, h);

@@ -26,9 +26,9 @@ public class Piece : MonoBehaviour {
 	void OnMouseDown(){
 		game.PieceTapped(this);
 	}
-	public void Select(bool flag){
-		selected = flag;
-		float scale = flag ? 1.1f : 1f;
+	public void Select(bool isSelected){
+		selected = isSelected;
+		float scale = isSelected ? 1.1f : 1f;
 		Sounds.instance.Play("Paper", 1f, true);
 		iTween.ScaleTo(gameObject, new Vector3(scale, scale, scale), 0.6f);
 	}

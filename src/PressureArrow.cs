@@ -18,9 +18,9 @@ public class PressureArrow : MonoBehaviour
 		angleDistance = endAngle - startAngle;
 	}
 
-    public void SetValue(float n)
+    public void SetValue(float newValue)
 	{
-        value = n;
+        value = newValue;
         value = Mathf.Clamp(value, 0f, maxValue);
 	}
     
@@ -28,10 +28,10 @@ public class PressureArrow : MonoBehaviour
 	{
         renderValue += (value - renderValue)/easing;
         percent = renderValue/maxValue;
-        float a = startAngle + (angleDistance * percent);
+        float angle = startAngle + (angleDistance * percent);
         if(shake)
-			a += -2 + Random.Range(0, 4);
-		Quaternion rot = Quaternion.AngleAxis(a, Vector3.forward);
+			angle += -2 + Random.Range(0, 4);
+		Quaternion rot = Quaternion.AngleAxis(angle, Vector3.forward);
 		
 		transform.rotation = rot;
 	}

@@ -4,9 +4,9 @@ public class PuzzleLight : MonoBehaviour
 {
     public GameObject onState, offState;
 
-    public void TurnOn(bool flag = true)
+    public void TurnOn(bool on = true)
     {
-        onState.SetActive(flag);
-        offState.SetActive(!flag);
+        onState.SetActive(on);
+        offState.SetActive(!on);
     }
 }

@@ -6,9 +6,9 @@ public class PuzzleLight8 : MonoBehaviour
 	public Closeup main;
 	public int id;
 
-	public void TurnOn(bool flag=true)
+	public void TurnOn(bool on=true)
 	{
-		onState.SetActive(flag);
+		onState.SetActive(on);
 	}
 
 	void OnMouseDown()

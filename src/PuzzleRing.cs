@@ -20,18 +20,18 @@ public class PuzzleRing : MonoBehaviour
     public void TweenRing()
     {
         canRotate = false;
-        float angle = (base.transform.gameObject.transform.rotation.eulerAngles.z - 72);
+        float angle = transform.rotation.eulerAngles.z - 72;
         Sounds.instance.Play("MotorClicking", 0.4f, true, false);
         Hashtable ht = new Hashtable();
-        ht.Add("z", (angle));
+        ht.Add("z", angle);
         ht.Add("time", 0.3f);
         ht.Add("easeType", iTween.EaseType.easeInOutCubic);
         ht.Add("isLocal", true);
         ht.Add("oncomplete", "OnRotateEnd");
-        ht.Add("oncompletetarget", base.gameObject);
+        ht.Add("oncompletetarget", gameObject);
 
 
-        iTween.RotateTo(base.transform.gameObject, ht);
+        iTween.RotateTo(gameObject, ht);
     }
 
     void OnRotateEnd()

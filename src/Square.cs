@@ -22,8 +22,8 @@ public class Square : BaseComponent {
 		if (IsPointerOverUIObject()) return;
 		relatedSwitch.GetComponent<Switch>().Toggle();
 	}
-	public void SetState(bool flag){
-		isOn = flag;
+	public void SetState(bool state){
+		isOn = state;
 		Render();
 	}
 

@@ -25,8 +25,8 @@ public class Switch : BaseComponent {
 	public void ResetMe(){
 		Toggle(true);
 	}
-	public void SetState(bool flag){
-		isOn = flag;
+	public void SetState(bool state){
+		isOn = state;
 		Render();
 	}
 	private void Render(){

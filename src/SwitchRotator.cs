@@ -25,17 +25,17 @@ public class SwitchRotator : MonoBehaviour
         canRotate = false;
         main.UpdateCombo(rendererIndexes);
 
-        float angle = (base.transform.gameObject.transform.rotation.eulerAngles.z - 180);
+        float angle = transform.rotation.eulerAngles.z - 180;
         Hashtable ht = new Hashtable();
         ht.Add("z", angle);
         ht.Add("time", 0.15f);
         ht.Add("easeType", iTween.EaseType.easeInOutCubic);
         ht.Add("isLocal", true);
         ht.Add("oncomplete", "OnRotateEnd");
-        ht.Add("oncompletetarget", base.gameObject);
+        ht.Add("oncompletetarget", gameObject);
 
 
-        iTween.RotateTo(base.transform.gameObject, ht);
+        iTween.RotateTo(gameObject, ht);
     }
 
     void OnRotateEnd()
