@@ -125,10 +125,10 @@ public class Game : MonoBehaviour
     private void GoToNextLevel()
     {
         level++;
-        // Past Model.NUMBER_OF_LEVELS the counter is set to 15, which is the highest level that
-        // still has an entry in videoUrls.
+        // Past Model.NUMBER_OF_LEVELS the counter stays at the last level, which is the highest
+        // level that still has an entry in videoUrls.
         if (level > Model.NUMBER_OF_LEVELS)
-            level = 15;
+            level = Model.NUMBER_OF_LEVELS;
                 
         FromGameToLevelSelect(true);        
     }

@@ -12,7 +12,7 @@ public class LevelSelect : MonoBehaviour
     public static LevelSelect instance;
 
     int currentLevel = 1
-		, maxLevels = 15
+		, maxLevels = Model.NUMBER_OF_LEVELS
 		, levelState
 		, lastCompleteLevel;
 
@@ -125,7 +125,7 @@ public class LevelSelect : MonoBehaviour
 
     private int GetLevelState()
     {
-        bool inStory = currentLevel <= Model.lastCompleteLevel + 1;
+        bool reached = currentLevel <= Model.lastCompleteLevel + 1;
         bool haveItem = true;
         int result = 2;//2 = enabled, 1= locked, 0 = greyed out
 
@@ -157,7 +157,7 @@ public class LevelSelect : MonoBehaviour
         {
             result = 1;
         }
-        else if (!inStory)
+        else if (!reached)
         {
             result = 0;
         }
