@@ -81,16 +81,16 @@ public class Inventory : MonoBehaviour
 				string[] comb = CheckCombination(selectedItem, item);
 				if(comb != null)
 				{
-					Vector2 inventoryItem = slots[selectedItem.slot].transform.position;
+					Vector2 combinedPosition = slots[selectedItem.slot].transform.position;
 					if(item.slot > selectedItem.slot)
-						inventoryItem = slots[item.slot].transform.position;
+						combinedPosition = slots[item.slot].transform.position;
 
 					RemoveItemOfType(selectedItem.type);
 					RemoveItemOfType(item.type);
 					
 					foreach(string c in comb)
 					{
-						CollectItem(c, inventoryItem);
+						CollectItem(c, combinedPosition);
 					}
 
 					EventManager.FireInventoryEvent(EventManager.InventoryEventType.Combine, null);
@@ -176,7 +176,7 @@ public class Inventory : MonoBehaviour
 		GameObject item = null;
 		if(slot > -1)
 		{
-			item = GameObject.Instantiate (itemPrefab) as GameObject;
+			item = GameObject.Instantiate (itemPrefab);
 			items[slot] = item;
 			item.transform.SetParent(gameObject.transform);
 			item.transform.localScale = Vector3.one;
@@ -268,9 +268,9 @@ public class Inventory : MonoBehaviour
 		return slot;
 	}
 
-	public void Enable(bool flag)
+	public void Enable(bool enable)
 	{
-		isEnabled = flag;
+		isEnabled = enable;
 	}
 }
 

@@ -9,12 +9,11 @@ public class InventoryItem : MonoBehaviour
     public Image image;
     public Button button;
     
-    public void SetData(string t, int s)
+    public void SetData(string itemType, int slotIndex)
     {
-        type = t;
-        slot = s;
-    	Sprite sprite = Resources.Load<Sprite>("Level" + Level.instance.levelId + "/" + type);
-    	image.sprite = sprite;
+        type = itemType;
+        slot = slotIndex;
+    	image.sprite = Resources.Load<Sprite>("Level" + Level.instance.levelId + "/" + type);
     
     	image.SetNativeSize();
 	}

@@ -172,8 +172,8 @@ public class Level : MonoBehaviour
 		HideBackButton();
 	}
 	
-	public void EnableCloseup(int id, bool flag){
-		closeupControllers[id-1].isEnabled = flag;
+	public void EnableCloseup(int id, bool enable){
+		closeupControllers[id-1].isEnabled = enable;
 	}
 	
 	void OnEnable(){
@@ -239,10 +239,10 @@ public class Level : MonoBehaviour
 		EventManager.FireLevelEvent(EventManager.LevelEventType.OpenCloseup, this, id);
 	}
 
-	public void EnableTapAreas(bool flag){
+	public void EnableTapAreas(bool active){
 		for(int i = 0; i < gameObject.transform.childCount; i++){
 			if(gameObject.transform.GetChild(i).tag == TAP_AREA_TAG){
-				gameObject.transform.GetChild(i).gameObject.SetActive(flag);
+				gameObject.transform.GetChild(i).gameObject.SetActive(active);
 			}
 		}
 	}
@@ -288,10 +288,10 @@ public class Level : MonoBehaviour
 				break;
 		}
 		Transform[] objectsToClear = Resources.FindObjectsOfTypeAll<Transform>();
-		foreach(Transform gObj in objectsToClear) {
-			if(gObj.gameObject.name == item.gameObject.name) {
-				if(gObj.gameObject != item.gameObject || !item.fade){
-					DestroyObject(gObj.gameObject);
+		foreach(Transform candidate in objectsToClear) {
+			if(candidate.gameObject.name == item.gameObject.name) {
+				if(candidate.gameObject != item.gameObject || !item.fade){
+					DestroyObject(candidate.gameObject);
 				}
 			}
 		}

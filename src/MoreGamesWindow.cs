@@ -15,9 +15,9 @@ public class MoreGamesWindow : BaseWindow
         imageButton.onClick.AddListener(() => { OpenMore(); });
 
         headerText.font = Language.font2;
-        string text = Language.GetText("continueAdventure");
-        text = text.ToUpper();
-        headerText.text = text;
+        string header = Language.GetText("continueAdventure");
+        header = header.ToUpper();
+        headerText.text = header;
 
         if (!Language.isDefaultFont)
         {

@@ -60,18 +60,18 @@ public class Sounds : MonoBehaviour
 	{
 		try{
 			AudioClip clip = Resources.Load("Sounds/" + id) as AudioClip;	
-			AudioSource a = efxSource;
+			AudioSource source = efxSource;
 			if(ambience)
-				a = ambienceSource;
+				source = ambienceSource;
 
-			float p = 1f;
+			float pitch = 1f;
 			if(randomPitch)
-				p = Random.Range(lowPitchRange, highPitchRange);
+				pitch = Random.Range(lowPitchRange, highPitchRange);
 
-			a.pitch = p;
-			a.volume = volume;
-			a.clip = clip;
-			a.Play();
+			source.pitch = pitch;
+			source.volume = volume;
+			source.clip = clip;
+			source.Play();
 		}catch(System.Exception)
 		{
 			

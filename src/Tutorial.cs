@@ -173,9 +173,9 @@ public class Tutorial : MonoBehaviour
         }        
     }
 
-    internal void SetRotatorPosition(bool flag)
+    internal void SetRotatorPosition(bool right)
     {
-        rotatorRight = flag;
+        rotatorRight = right;
         if (state >= 8 && maxState < 12 && 
             brokenWheelRemoved && rotatorRight &&
             Inventory.instance.GetSlotPositionOfType("Level1RoundGear") > -1)
