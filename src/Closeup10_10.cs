@@ -10,7 +10,6 @@ public class Closeup10_10 : Closeup
 	public GameObject gearBig;
 	public GameObject gearMed;
 	public GameObject gearSmall;
-	private static Dictionary<string,int> dl;
 
 	#region OVERRIDES 
 	public override void Init()
