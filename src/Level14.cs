@@ -11,8 +11,6 @@ public class Level14 : Level
         levelId = 14;
     }
 
-    private static Dictionary<string, int> dr;
-
     private void OnTweenComplete(GameObject zeppelinInstance)
     {
         Destroy(zeppelinInstance);

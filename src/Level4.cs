@@ -11,8 +11,6 @@ public class Level4 : Level {
 	public GameObject cap;
 	public GameObject doorMain;
 
-
-	private static System.Collections.Generic.Dictionary<string, int> dt;
 	public override void InitLevel () {
 		levelId = 4;
 

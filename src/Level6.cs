@@ -121,6 +121,4 @@ public class Level6 : Level {
 		cardInserted.SetActive (true);
 		doorPuzzleClosed.SetActive (false);
 	}
-		
-	private static Dictionary<string, int> dv;
 }
