@@ -50,7 +50,7 @@ public class ExitPopup : MonoBehaviour
         gameObject.SetActive(true);
         SetBackgroundAlpha(0f);
         box.transform.localPosition = new Vector3(0, 760, 0);
-        iTween.MoveTo(box.gameObject, iTween.Hash("y", 17, "isLocal", true, "time", 0.6f, "easetype", iTween.EaseType.easeOutBack));
+        iTween.MoveTo(box, iTween.Hash("y", 17, "isLocal", true, "time", 0.6f, "easetype", iTween.EaseType.easeOutBack));
         // SetBackgroundAlpha receives each tweened value from 0 to 0.8. ShowComplete clears busy
         // after 0.4 seconds, which is before the 0.6 second slide has finished.
         iTween.ValueTo(gameObject, iTween.Hash("from", 0f, "to", 0.8f, "time", 0.4f, "easetype", iTween.EaseType.easeInCubic, "onupdate", "SetBackgroundAlpha", "oncomplete", "ShowComplete", "oncompletetarget", gameObject, "onupdatetarget",gameObject));             

@@ -31,7 +31,7 @@ public class RatePopup : MonoBehaviour
 		SetBackgroundAlpha(0f);
 		box.transform.localPosition = new Vector3(0f, 760f, 0f);
 
-		iTween.MoveTo(box.gameObject, iTween.Hash("y", 17, "isLocal", true, "time", 0.6f, "easetype", iTween.EaseType.easeOutBack));
+		iTween.MoveTo(box, iTween.Hash("y", 17, "isLocal", true, "time", 0.6f, "easetype", iTween.EaseType.easeOutBack));
 		iTween.ValueTo(gameObject, iTween.Hash("from", 0, "to", 0.8f, "time", 0.4f, "easetype", iTween.EaseType.easeInCubic, "onupdate", "SetBackgroundAlpha", "onupdatetarget", gameObject));
 	}
 
