@@ -148,7 +148,7 @@ public class Level11 : Level {
 	}
 	IEnumerator DelayedStart(float waitTime){
 		int count = lights.Length;
-		GameObject blackLight;
+		GameObject blackLight, whiteLight;
 		
 		for (int i=0; i<count; i++){
 			blackLight = lights[i].transform.GetChild(0).gameObject;
@@ -157,8 +157,8 @@ public class Level11 : Level {
 		skipCounter = 0;
 		yield return new WaitForSeconds(waitTime);
 		for (int i=0; i<count; i++){
-			blackLight = lights[i].transform.GetChild(1).gameObject;
-			iTween.Resume(blackLight);
+			whiteLight = lights[i].transform.GetChild(1).gameObject;
+			iTween.Resume(whiteLight);
 		}
 	}
 	void OnSafeUnlocked(){
